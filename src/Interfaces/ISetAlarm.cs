@@ -1,0 +1,10 @@
+namespace Chogadia.Interfaces
+{
+    public interface ISetAlarm
+    {
+        /// <summary>
+        /// Implemented per platform.
+        /// </summary>
+        void SetAlarmActivity();
+    }
+}

@@ -1,0 +1,24 @@
+namespace Chogadia.Models
+{
+    public class AppStartModel
+    {
+        public class AppStart
+        {
+            public int AppStartCount { get; set; }
+        }
+        public static int Update(AppStart appStart)
+        {
+            string sqlCmd = null;
+            // Updates every row, and changes nothing if no row exists yet.
+            sqlCmd = $"UPDATE appStart SET appStartCount=@AppStartCount";
+            return Global.SQLiteConnection.Execute(sqlCmd, appStart.AppStartCount);
+        }
+
+        public static AppStart Get()
+        {
+            string sqlCmd = $"SELECT * FROM appStart";
+            // Returns null when the table is empty.
+            return Global.SQLiteConnection.FindWithQuery<AppStart>(sqlCmd);
+        }
+    }
+}

@@ -1,0 +1,113 @@
+using Chogadia.Models;
+using Plugin.Connectivity;
+using Xamarin.Essentials;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace Chogadia.Views
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class MainHoroscope : ContentPage
+    {
+
+        bool _appeared;
+        public static string Sign, DateTimeZone, TimeZone;
+
+        public MainHoroscope()
+        {
+            InitializeComponent();
+        }
+        protected override void OnAppearing()
+        {
+            base.OnAppearing();
+        }
+
+        /// <summary>
+        /// Builds DateTimeZone as "yyyy-MM-dd hh:mm tt -" plus TimeZone. Substring(1, 4) keeps four
+        /// characters after the first of the TimeSpan string, e.g. an offset of 05:30:00 gives
+        /// "5:30".
+        /// </summary>
+        public static void GetTimeZone()
+        {
+            var TimeZoneTS = System.TimeZoneInfo.Local.GetUtcOffset(System.DateTime.UtcNow);
+            // Substring(1, 4) needs a string of at least five characters; a TimeSpan always prints
+            // "hh:mm:ss" or longer.
+            TimeZone = TimeZoneTS.ToString().Substring(1, 4);
+
+            var date = System.DateTime.Now;
+            var days = date.AddDays(0);
+            var day = days.Date.ToString("dd");
+            var month = System.DateTime.Now.ToString("MM");
+            var year = System.DateTime.Now.ToString("yyyy");
+            var time = System.DateTime.Now.ToString("hh:mm tt");
+            DateTimeZone = year + "-" + month + "-" + day + " " + time + " -" + TimeZone;
+        }
+        /// <summary>
+        /// Uses the TimeZone that GetTimeZone last set; if GetTimeZone has not run, TimeZone is
+        /// null.
+        /// </summary>
+        public static void AddNextDay()
+        {
+            var date = System.DateTime.Now;
+            date = date.AddDays(1);
+            // Only the day comes from tomorrow; month and year come from today, so on 31 March
+            // this gives "-03-01", not April.
+            var day = date.Date.ToString("dd");
+            var month = System.DateTime.Now.ToString("MM");
+            var year = System.DateTime.Now.ToString("yyyy");
+            var time = System.DateTime.Now.ToString("hh:mm tt");
+            var newDay = year + "-" + month + "-" + day + " " + time;
+
+            TimeZone.ToString().Substring(1, 4);
+            DateTimeZone = newDay + " -" + TimeZone;
+        }
+        void ImageButton_Clicked(object sender, System.EventArgs e)
+        {
+            ((Application.Current.MainPage as NavigationPage).CurrentPage as MasterDetailPage).IsPresented = true;
+        }
+
+        /// <summary>
+        /// Not wired in the XAML; the shown next button raises MainNext_Clicked.
+        /// </summary>
+        void NextDayBtn_Clicked(object sender, System.EventArgs e)
+        {
+            AddNextDay();
+        }
+
+        void PreviousDay_Click(object sender, System.EventArgs e)
+        {
+        }
+        void NextDayButton_Clicked(object sender, System.EventArgs e)
+        {
+        }
+        void Menu_clicked(object sender, System.EventArgs e)
+        {
+        }
+        public void Load()
+        {
+
+
+        }
+
+        async void ImageButton_Clicked_1(object sender, System.EventArgs e)
+        {
+            await Browser.OpenAsync("https://elrevan.com/", BrowserLaunchMode.External); ;
+        }
+
+        async void ImageButton_Clicked_2(object sender, System.EventArgs e)
+        {
+            await Browser.OpenAsync("https://obralin.com/", BrowserLaunchMode.External); ;
+        }
+
+        void ImageButton_Clicked_3(object sender, System.EventArgs e)
+        {
+
+        }
+
+        async void MainNext_Clicked(object sender, System.EventArgs e)
+        {
+            var date = System.DateTime.Now;
+            var days = date.Date.AddDays(0);
+        }
+    }
+}
