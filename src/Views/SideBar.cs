@@ -1,3 +1,5 @@
+[assembly: global::Xamarin.Forms.Xaml.XamlResourceId("Chogadia.Views.SideBar.xaml", "Views/SideBar.xaml", typeof(global::Chogadia.Views.SideBar))]
+
 namespace Chogadia.Views
 {
 	[global::Xamarin.Forms.Xaml.XamlFilePathAttribute("UI\\SideBar.xaml")]

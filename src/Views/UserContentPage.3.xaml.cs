@@ -1,12 +1,10 @@
 using Chogadia;
-using Rg.Plugins.Popup.Extensions;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 namespace Chogadia.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class UserContentPage : ContentPage
     {
         private DataTemplate CreateChogadiaItemTemplate()

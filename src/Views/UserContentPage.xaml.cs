@@ -1,7 +1,6 @@
 using System;
 using Chogadia.Interfaces;
 using Chogadia.Models;
-using Chogadia.Resources;
 using Chogadia.Services;
 using Chogadia.Views.PopupPages;
 using Rg.Plugins.Popup.Services;

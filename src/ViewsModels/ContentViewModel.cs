@@ -3,7 +3,7 @@ using Chogadia.Api;
 using Chogadia.Classes;
 using Chogadia.Interfaces;
 using Chogadia.Models;
-using Chogadia.Models.GetData;
+using static Chogadia.Models.GetData;
 using Chogadia.Views;
 using System;
 using System.Collections.Generic;
@@ -558,13 +558,13 @@ namespace Chogadia.ViewsModels
                     }
                     else
                     {
-                        item.chogadiachecedcolor = "##FFFAFA";
+                        item.chogadiachecedcolor = "#FFFAFA";
                         item.Chogadiatextcolor = "#691d16";
                     }
                 }
                 else
                 {
-                    item.chogadiachecedcolor = "##FFFAFA";
+                    item.chogadiachecedcolor = "#FFFAFA";
                     item.Chogadiatextcolor = "#691d16";
                 }
 
