@@ -88,9 +88,13 @@ namespace Chogadia.Services
             connection.Execute("UPDATE checkalarm SET ischecked = ? WHERE ID = ?", ischecked, value);
         }
 
+        /// <summary>
+        /// Cities whose name, or a word of it, starts with the text ("Del" finds New Delhi).
+        /// </summary>
         public List<GetDirection> FindDirection(string str)
         {
-            return connection.Table<GetDirection>().Where(c => c.name.StartsWith(str)).ToList();
+            string wordStart = " " + str;
+            return connection.Table<GetDirection>().Where(c => c.name.StartsWith(str) || c.name.Contains(wordStart)).ToList();
         }
 
         public List<GetDirection> GetDirectionById(int Id)

@@ -147,13 +147,15 @@ namespace Chogadia.Views
 
         private void OnTapped(object sender, EventArgs e)
         {
-            checkgrid.IsVisible = false;
-            SubmenuGrid.IsVisible = true;
-            CityList.IsVisible = false;
             var stackLayout = (StackLayout)sender;
             // ClassId holds the city id bound in the item template.
             int b = Convert.ToInt32(stackLayout.ClassId);
+            // GetData writes the search text, whose TextChanged shows the list again, so the
+            // details are shown after it.
             GetData(b);
+            checkgrid.IsVisible = false;
+            SubmenuGrid.IsVisible = true;
+            CityList.IsVisible = false;
 
 
         }

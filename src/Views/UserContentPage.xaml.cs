@@ -16,6 +16,8 @@ namespace Chogadia.Views
         public UserContentPage()
         {
             InitializeComponent();
+            WeekdayList.FlowColumnTemplate = CreateWeekdayTemplate();
+            ChogadiaList.ItemTemplate = CreateChogadiaItemTemplate();
 
             // With no stored user the page sends the user to city selection and removes itself.
             // The early return keeps the labels below from reading Global.chogadia before a city
