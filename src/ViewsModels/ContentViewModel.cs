@@ -166,7 +166,7 @@ namespace Chogadia.ViewsModels
         {
    
             var nodeImageInfo = new List<ChogadiaData>();
-            GetTimeZone();
+            SelectCityPage.GetTimeZone();
             GetTodayDate();
             // The city argument is always "New Delhi". The position used comes from
             // Global.chogadia's longitude and latitude.
@@ -277,7 +277,7 @@ namespace Chogadia.ViewsModels
                             if (Global.chogadia.DateTimenow.Year == 1)
                             {
                                 GetTodayDate();
-                                GetTimeZone();
+                                SelectCityPage.GetTimeZone();
                                 Getweekdays(Global.chogadia.DateTimenow.DayOfWeek.ToString());
                             }
                         }
@@ -322,7 +322,7 @@ namespace Chogadia.ViewsModels
             {
 
 
-                GetTimeZone();
+                SelectCityPage.GetTimeZone();
 
             }
 
