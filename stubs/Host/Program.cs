@@ -34,7 +34,7 @@ namespace Host
             string line;
             while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
             {
-                string[] words = line.Trim().Split(' ', 2);
+                string[] words = line.TrimStart().Split(' ', 2);
                 if (words[0] == "wait")
                     Thread.Sleep(TimeSpan.FromSeconds(double.Parse(words[1])));
                 else if (words[0] != "")

@@ -223,8 +223,20 @@ namespace Host
                         if (!Popups.Last().SendBackButtonPressed())
                             MainPage.Navigation.PopModalAsync();
                     }
-                    else if (!MainPage.SendBackButtonPressed())
-                        Device.PlatformServices.QuitApplication();
+                    else if (Menu(MainPage) is MasterDetailPage open && open.IsPresented)
+                        open.IsPresented = false;
+                    else
+                    {
+                        // The shown page first: Xamarin.Forms without a platform leaves
+                        // NavigationPage.CurrentPage behind after a push from a constructor.
+                        var page = Inner(MainPage);
+                        if (page.SendBackButtonPressed())
+                            return;
+                        if (page.Parent is NavigationPage navigation && navigation.Navigation.NavigationStack.Count > 1)
+                            navigation.Navigation.PopAsync();
+                        else
+                            Device.PlatformServices.QuitApplication();
+                    }
                     return;
                 case "menu":
                     var menu = Menu(MainPage);
