@@ -89,12 +89,11 @@ namespace Chogadia.Services
         }
 
         /// <summary>
-        /// Cities whose name, or a word of it, starts with the text ("Del" finds New Delhi).
+        /// Cities whose name, or a word of it, starts with the text, in any case ("del" finds New Delhi).
         /// </summary>
         public List<GetDirection> FindDirection(string str)
         {
-            string wordStart = " " + str;
-            return connection.Table<GetDirection>().Where(c => c.name.StartsWith(str) || c.name.Contains(wordStart)).ToList();
+            return connection.Query<GetDirection>("SELECT * FROM GetDirection WHERE name LIKE ? OR name LIKE ?", str + "%", "% " + str + "%");
         }
 
         public List<GetDirection> GetDirectionById(int Id)

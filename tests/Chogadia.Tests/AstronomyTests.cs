@@ -27,5 +27,52 @@ namespace Chogadia.Tests
             AssertNear(rise, Calculation.GetPlanetRiseTime(day, latitude, longitude, timezone, PlanetEnu.Sun));
             AssertNear(set, Calculation.GetPlanetSetTime(day, latitude, longitude, timezone, PlanetEnu.Sun));
         }
+    
+
+        // 2026-12-13 is a Sunday; the days after it run to Saturday.
+        [Theory]
+        [InlineData(0, "Udveg", "Shubh")]
+        [InlineData(1, "Amrit", "Chara")]
+        [InlineData(2, "Rog", "Kaal")]
+        [InlineData(3, "Laabh", "Udveg")]
+        [InlineData(4, "Shubh", "Amrit")]
+        [InlineData(5, "Chara", "Rog")]
+        [InlineData(6, "Kaal", "Laabh")]
+        public void PeriodsFollowTheWeekdaysOrderOfKinds(int days, string firstOfDay, string firstOfNight)
+        {
+            string[] cycle = { "Udveg", "Chara", "Laabh", "Amrit", "Kaal", "Shubh", "Rog" };
+            var periods = AstroManager.GetChogadiaForDay(new DateTime(2026, 12, 13).AddDays(days), 5.3, "77.2090", "28.6139", "New Delhi", AyanamshName.Chitrapaksha);
+            Assert.Equal(16, periods.Count);
+            Assert.Equal(firstOfDay, periods[0].ChogadiaName);
+            Assert.Equal(firstOfNight, periods[8].ChogadiaName);
+            for (int i = 1; i < 8; i++)
+            {
+                Assert.Equal(cycle[(Array.IndexOf(cycle, periods[i - 1].ChogadiaName) + 1) % 7], periods[i].ChogadiaName);
+                Assert.Equal(cycle[(Array.IndexOf(cycle, periods[i + 7].ChogadiaName) + 5) % 7], periods[i + 8].ChogadiaName);
+            }
+        }
+
+        [Fact]
+        public void TimezoneIsHoursDotMinutes()
+        {
+            var day = new DateTime(2026, 12, 13);
+            var whole = Calculation.GetPlanetRiseTime(day, 28.6139, 77.2090, 5.0, PlanetEnu.Sun);
+            Assert.Equal(30, (Calculation.GetPlanetRiseTime(day, 28.6139, 77.2090, 5.3, PlanetEnu.Sun) - whole).TotalMinutes);
+            var west = Calculation.GetPlanetRiseTime(day, -15.7939, -47.8828, -3.0, PlanetEnu.Sun);
+            Assert.Equal(-30, (Calculation.GetPlanetRiseTime(day, -15.7939, -47.8828, -3.3, PlanetEnu.Sun) - west).TotalMinutes);
+        }
+
+        [Fact]
+        public void NightPeriodsRunPastMidnightIntoTheNextSunrise()
+        {
+            var periods = AstroManager.GetChogadiaForDay(new DateTime(2026, 12, 13), 5.3, "77.2090", "28.6139", "New Delhi", AyanamshName.Chitrapaksha);
+            for (int i = 1; i < 16; i++)
+                Assert.Equal(periods[i - 1].EndTime, periods[i].StartTime);
+            var sunset = Calculation.GetPlanetSetTime(new DateTime(2026, 12, 13), 28.6139, 77.2090, 5.3, PlanetEnu.Sun);
+            Assert.Equal(sunset.ToString("HH:mm"), periods[8].StartTime);
+            Assert.StartsWith("00:", periods[12].StartTime);
+            var nextSunrise = Calculation.GetPlanetRiseTime(new DateTime(2026, 12, 14), 28.6139, 77.2090, 5.3, PlanetEnu.Sun);
+            Assert.Equal(nextSunrise.ToString("HH:mm"), periods[15].EndTime);
+        }
     }
 }

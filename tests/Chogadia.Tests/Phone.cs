@@ -53,6 +53,9 @@ namespace Chogadia.Tests
             Device["DEVICE_LOCATION"] = "20," + (offset * 15);
         }
 
+        /// <summary>The clock of the phone's time zone.</summary>
+        public DateTime Now => TimeZoneInfo.ConvertTimeFromUtc(DateTime.UtcNow, TimeZoneInfo.FindSystemTimeZoneById(Device["TZ"]));
+
         /// <summary>Saves the device's position from the city screen's "Click here".</summary>
         public static readonly string[] SaveLocation = { "1 x", "2" };
 

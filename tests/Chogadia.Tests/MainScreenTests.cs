@@ -1,0 +1,74 @@
+using System;
+using System.Linq;
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace Chogadia.Tests
+{
+    public class MainScreenTests
+    {
+        static TimeSpan Clock(string text) => DateTime.Parse(text).TimeOfDay;
+
+        [Fact]
+        public void MainScreenShowsTheDaysPeriodsTheRunningOneAndACountdown()
+        {
+            var phone = new Phone();
+            phone.AtNoon();
+            var screens = phone.Run(Phone.SaveLocation.Concat(new[] { "wait 3" }).ToArray());
+            string main = screens[2], later = screens[3];
+
+            var periods = Phone.Periods(main);
+            Assert.Equal(16, periods.Count);
+            Assert.All(periods, p => Assert.Matches(@"^(Amrit -Best|Kaal -Loss|Shubh -Good|Rog -Evil|Udveg -Bad|Chara -Neutral|Laabh -Gain) \d\d:\d\d [AP]M to \d\d:\d\d [AP]M", p));
+            string sunrise = Regex.Match(main, @"Sunrise  : (\d\d:\d\d [AP]M)").Groups[1].Value;
+            string sunset = Regex.Match(main, @"Sunset : (\d\d:\d\d [AP]M)").Groups[1].Value;
+            Assert.Contains(" " + sunrise + " to ", periods[0]);
+            Assert.Contains(" " + sunset + " to ", periods[8]);
+
+            var running = periods.Single(p => p.EndsWith("(highlighted)"));
+            string range = Regex.Match(running, @"\d\d:\d\d [AP]M to \d\d:\d\d [AP]M").Value;
+            Assert.Contains(running.Split(' ')[0] + "\n-\n" + range + "\n", main);
+            Assert.InRange(phone.Now.TimeOfDay, Clock(range.Substring(0, 8)), Clock(range.Substring(12)));
+
+            Assert.Contains(phone.Now.ToString("dd MMM yyyy"), main);
+            Assert.Contains(phone.Now.ToString("ddd,dd MMM yyyy"), main);
+            Assert.Contains("] " + phone.Now.ToString("ddd") + " (yellow)", main);
+            Assert.Single(Regex.Matches(main, @"\(yellow\)"));
+
+            var countdown = Regex.Match(main, @"\n(\d\d:\d\d:\d\d)\n").Groups[1].Value;
+            var countdownLater = Regex.Match(later, @"\n(\d\d:\d\d:\d\d)\n").Groups[1].Value;
+            Assert.InRange((TimeSpan.Parse(countdown) - TimeSpan.Parse(countdownLater)).TotalSeconds, 2, 5);
+            var left = Clock(range.Substring(12)) - phone.Now.TimeOfDay;
+            Assert.InRange(TimeSpan.Parse(countdownLater).TotalSeconds, left.TotalSeconds - 65, left.TotalSeconds + 5);
+        }
+
+        [Fact]
+        public void DayNavigationShowsThePeriodsOfTheDayItLeadsTo()
+        {
+            var phone = new Phone();
+            phone.Device["TZ"] = "Asia/Kolkata";
+            phone.Run("1 New Delhi", "2", "2");
+            var screens = phone.Run(new[] { "2" });
+            string dialog = Phone.Target(screens[1], "date dialog");
+            screens = phone.Run("2", dialog + " 2026-12-13", "5", "3", "swipe right", "swipe left", Phone.Target(screens[0], "Wed"));
+
+            var sunday = screens[2];
+            Assert.Contains("Sun,13 Dec 2026", sunday);
+            var periods = Phone.Periods(sunday);
+            Assert.StartsWith("Udveg -Bad 07:0", periods[0]);
+            Assert.StartsWith("Shubh -Good 05:2", periods[8]);
+            Assert.DoesNotContain("(highlighted)", sunday);
+            Assert.Contains("Sunrise  : 07:0", sunday);
+
+            Assert.Contains("Mon,14 Dec 2026", screens[3]);
+            Assert.StartsWith("Amrit -Best", Phone.Periods(screens[3])[0]);
+            Assert.StartsWith("Chara -Neutral", Phone.Periods(screens[3])[8]);
+            Assert.Contains("Sun,13 Dec 2026", screens[4]);
+            Assert.Contains("Mon,14 Dec 2026", screens[5]);
+            Assert.Contains("Sun,13 Dec 2026", screens[6]);
+            Assert.Contains("Wed,09 Dec 2026", screens[7]);
+            Assert.StartsWith("Laabh -Gain", Phone.Periods(screens[7])[0]);
+            Assert.StartsWith("Udveg -Bad", Phone.Periods(screens[7])[8]);
+        }
+    }
+}
