@@ -1,0 +1,87 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using AstrobixDat;
+using Calculator202x.Calculator;
+using Chogadia.Services;
+using static Chogadia.Models.GetData;
+using Xunit;
+
+namespace Chogadia.Tests
+{
+    public class SettingsAndLocationTests
+    {
+        [Fact]
+        public void SettingsShowStoredChoicesAndSubmitSavesThem()
+        {
+            var phone = new Phone();
+            phone.AtNoon();
+            var screens = phone.Run(Phone.SaveLocation.Concat(new[] { "1", "1", "7", "8", "1" }).ToArray());
+            Assert.Equal(7, screens[3].Split('\n').Count(l => l.EndsWith("] off")));
+            Assert.Contains("[alert] Notification:  Your settings have  been saved", screens[5]);
+            Assert.Contains("Sunrise", screens[6]);
+            var switches = screens[7].Split('\n').Where(l => l.EndsWith("] on") || l.EndsWith("] off")).ToList();
+            Assert.Equal(new[] { "[1] on", "[2] off", "[3] off", "[4] off", "[5] off", "[6] off", "[7] on" }, switches);
+        }
+
+        [Fact]
+        public void APeriodThatStartsWhileTheAppRunsBringsItsNotification()
+        {
+            var phone = new Phone();
+            phone.AtNoon();
+            // A place a little east or west of the zone's middle, where one of today's periods
+            // starts soon after the settings are saved.
+            double zone = double.Parse(phone.Device["DEVICE_LOCATION"].Split(',')[1]) / 15;
+            DateTime now = phone.Now, soon = now.AddSeconds(80 - now.Second);
+            double longitude = Enumerable.Range(-1500, 3000).Select(i => zone * 15 + i / 100.0).First(lon =>
+                AstroManager.GetChogadiaForDay(now.Date, zone, lon.ToString(CultureInfo.InvariantCulture), "20", "", AyanamshName.Chitrapaksha)
+                    .Any(p => p.StartTime == soon.ToString("HH:mm")));
+            phone.Device["DEVICE_LOCATION"] = "20," + longitude.ToString(CultureInfo.InvariantCulture);
+
+            var screens = phone.Run(Phone.SaveLocation.Concat(new[] { "1", "1", "2", "3", "4", "5", "6", "7", "8", "wait " + (int)(soon - now).TotalSeconds }).ToArray());
+            Assert.Matches(@"\[alert\] Chogadia: (Amrit|Kaal|Shubh|Rog|Udveg|Chara|Laabh) Choghadiya has started", string.Concat(screens.Skip(4)));
+        }
+
+        [Fact]
+        public void AlarmsAreForLaterPeriodsOfTheKindsSwitchedOn()
+        {
+            var periods = new List<ChogadiaData>
+            {
+                new ChogadiaData { ChogadiaName = "Amrit", StartTime = "07:00" },
+                new ChogadiaData { ChogadiaName = "Kaal", StartTime = "09:00" },
+                new ChogadiaData { ChogadiaName = "Amrit", StartTime = "11:00" },
+                new ChogadiaData { ChogadiaName = "Rog", StartTime = "22:00" },
+                new ChogadiaData { ChogadiaName = "Amrit", StartTime = "01:30" }
+            };
+            var now = new DateTime(2026, 12, 13, 10, 0, 0);
+            var alarms = SetAlarmService.UpcomingAlarms(periods, new List<string> { "Amrit", "Shubh" }, now);
+            Assert.Equal(new[] { new DateTime(2026, 12, 13, 11, 0, 0), new DateTime(2026, 12, 14, 1, 30, 0) }, alarms.Select(a => a.Key));
+            Assert.All(alarms, a => Assert.Equal("Amrit", a.Value));
+            Assert.Empty(SetAlarmService.UpcomingAlarms(periods, new List<string>(), now));
+        }
+
+        [Fact]
+        public void LocationSavesTheDevicesPositionOrAlerts()
+        {
+            var phone = new Phone();
+            phone.AtNoon();
+            var screens = phone.Run(Phone.SaveLocation);
+            Assert.Equal(16, Phone.Periods(screens[2]).Count);
+            Assert.Contains("Sunrise", phone.Run().Last());
+
+            phone = new Phone();
+            phone.Device["DEVICE_LOCATION"] = "20,80";
+            phone.Device["DEVICE_LOCATION_PERMISSION"] = "denied";
+            screens = phone.Run(Phone.SaveLocation);
+            Assert.Contains("[alert] Location Denied: Please grant the location permission from setting\n[alert] Location Denied: Sorry we couldn't load\n", screens[1]);
+            Assert.Contains("[2] Click here", screens[2]);
+
+            phone = new Phone();
+            screens = phone.Run(Phone.SaveLocation);
+            Assert.Contains("[alert] Error: Unable to fetch location please add manually.", screens[1]);
+            Assert.Contains("search:  (Search City...)", screens[2]);
+            Assert.Contains("Search City", phone.Run().Last());
+        }
+    }
+}
