@@ -14,7 +14,7 @@ using Xamarin.Forms.Internals;
 
 namespace Host
 {
-    class MainLoop : SynchronizationContext
+    public class MainLoop : SynchronizationContext
     {
         readonly BlockingCollection<Action> queue = new BlockingCollection<Action>();
         readonly HashSet<Timer> timers = new HashSet<Timer>();
@@ -76,7 +76,7 @@ namespace Host
         }
     }
 
-    class PlatformServices : IPlatformServices
+    public class PlatformServices : IPlatformServices
     {
         readonly MainLoop loop;
 
@@ -143,7 +143,7 @@ namespace Host
         public override double ScalingFactor => 3;
     }
 
-    class SystemResources : ISystemResourcesProvider
+    public class SystemResources : ISystemResourcesProvider
     {
         public IResourceDictionary GetSystemResources() => new ResourceDictionary();
     }

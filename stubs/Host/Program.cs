@@ -34,6 +34,9 @@ namespace Host
             string line;
             while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
             {
+                // A transcript shows each command before what it brought.
+                if (Console.IsInputRedirected)
+                    Console.WriteLine("> " + line);
                 string[] words = line.TrimStart().Split(' ', 2);
                 if (words[0] == "wait")
                     Thread.Sleep(TimeSpan.FromSeconds(double.Parse(words[1])));

@@ -8,7 +8,7 @@ using Xamarin.Forms;
 
 namespace Host
 {
-    class Screen
+    public class Screen
     {
         readonly List<Action<string>> targets = new List<Action<string>>();
         readonly List<(View view, SwipeGestureRecognizer swipe)> swipes = new List<(View, SwipeGestureRecognizer)>();

@@ -18,7 +18,10 @@ namespace Chogadia.Tests
         public readonly string Data = Directory.CreateTempSubdirectory().FullName;
         public readonly Dictionary<string, string> Device = new Dictionary<string, string>();
 
-        /// <summary>Starts the app, types the commands and returns the screens it printed.</summary>
+        /// <summary>
+        /// Starts the app and types the commands; returns what the start showed, then for each
+        /// command what it brought (alerts, browser, share, closing) and the screen after it.
+        /// </summary>
         public List<string> Run(params string[] commands)
         {
             var start = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "Host.dll"))
@@ -38,7 +41,7 @@ namespace Chogadia.Tests
             string output = process.StandardOutput.ReadToEnd();
             Assert.True(process.WaitForExit(60000));
             Assert.DoesNotContain("[error]", output);
-            return output.Split("----\n").Skip(1).ToList();
+            return output.Split("\n> ").ToList();
         }
 
         /// <summary>

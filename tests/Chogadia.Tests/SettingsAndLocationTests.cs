@@ -19,7 +19,7 @@ namespace Chogadia.Tests
             phone.AtNoon();
             var screens = phone.Run(Phone.SaveLocation.Concat(new[] { "1", "1", "7", "8", "1" }).ToArray());
             Assert.Equal(7, screens[3].Split('\n').Count(l => l.EndsWith("] off")));
-            Assert.Contains("[alert] Notification:  Your settings have  been saved", screens[5]);
+            Assert.Contains("[alert] Notification:  Your settings have  been saved", screens[6]);
             Assert.Contains("Sunrise", screens[6]);
             var switches = screens[7].Split('\n').Where(l => l.EndsWith("] on") || l.EndsWith("] off")).ToList();
             Assert.Equal(new[] { "[1] on", "[2] off", "[3] off", "[4] off", "[5] off", "[6] off", "[7] on" }, switches);
@@ -74,12 +74,12 @@ namespace Chogadia.Tests
             phone.Device["DEVICE_LOCATION"] = "20,80";
             phone.Device["DEVICE_LOCATION_PERMISSION"] = "denied";
             screens = phone.Run(Phone.SaveLocation);
-            Assert.Contains("[alert] Location Denied: Please grant the location permission from setting\n[alert] Location Denied: Sorry we couldn't load\n", screens[1]);
+            Assert.Contains("[alert] Location Denied: Please grant the location permission from setting\n[alert] Location Denied: Sorry we couldn't load\n", screens[2]);
             Assert.Contains("[2] Click here", screens[2]);
 
             phone = new Phone();
             screens = phone.Run(Phone.SaveLocation);
-            Assert.Contains("[alert] Error: Unable to fetch location please add manually.", screens[1]);
+            Assert.Contains("[alert] Error: Unable to fetch location please add manually.", screens[2]);
             Assert.Contains("search:  (Search City...)", screens[2]);
             Assert.Contains("Search City", phone.Run().Last());
         }
