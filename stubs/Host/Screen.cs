@@ -169,9 +169,9 @@ namespace Host
                     });
                     return;
                 case InputView input:
-                    Target("text: " + input.GetType().GetProperty("Text")?.GetValue(input), text =>
+                    Target("text: " + input.Text, text =>
                     {
-                        if (text != null) input.GetType().GetProperty("Text").SetValue(input, text);
+                        if (text != null) input.Text = text;
                     });
                     return;
                 case ListView list:
@@ -186,7 +186,8 @@ namespace Host
             }
             if (element is StackLayout row && row.Orientation == StackOrientation.Horizontal && !HasTarget(row))
             {
-                if (Texts(row) != "") lines.Add(Texts(row));
+                string texts = Texts(row);
+                if (texts != "") lines.Add(texts);
                 return;
             }
             foreach (var child in Children(element))
