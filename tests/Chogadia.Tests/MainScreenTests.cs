@@ -14,8 +14,9 @@ namespace Chogadia.Tests
         {
             var phone = new Phone();
             phone.AtNoon();
-            var screens = phone.Run(Phone.SaveLocation.Concat(new[] { "wait 3" }).ToArray());
-            string main = screens[2], later = screens[3];
+            // The countdown shows its first value after the timer's first tick, a second in.
+            var screens = phone.Run(Phone.SaveLocation.Concat(new[] { "wait 1", "wait 3" }).ToArray());
+            string main = screens[3], later = screens[4];
 
             var periods = Phone.Periods(main);
             Assert.Equal(16, periods.Count);
