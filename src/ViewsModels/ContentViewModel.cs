@@ -376,13 +376,13 @@ namespace Chogadia.ViewsModels
         }
 
         /// <summary>
-        /// Makes an end time that starts with "00" fall on the next day, so a slot running past
-        /// midnight still ends after its start. For example, "00:15" becomes 00:15 tomorrow. Any
-        /// other value is parsed as a time today.
+        /// Makes an end time in the midnight hour fall on the next day, so a slot running past
+        /// midnight still ends after its start. For example, "12:15 AM" becomes 00:15 tomorrow.
+        /// Any other value is parsed as a time today.
         /// </summary>
         public DateTime Converttime(string time)
         {
-            if (time.Substring(0, 2) == "00")
+            if (DateTime.Parse(time).Hour == 0)
             {
 
                 int a = int.Parse(time.Substring(3, 2));

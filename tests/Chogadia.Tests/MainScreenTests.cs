@@ -1,6 +1,9 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Text.RegularExpressions;
+using AstrobixDat;
+using Calculator202x.Calculator;
 using Xunit;
 
 namespace Chogadia.Tests
@@ -41,6 +44,31 @@ namespace Chogadia.Tests
             Assert.InRange((TimeSpan.Parse(countdown) - TimeSpan.Parse(countdownLater)).TotalSeconds, 2, 5);
             var left = Clock(range.Substring(12)) - phone.Now.TimeOfDay;
             Assert.InRange(TimeSpan.Parse(countdownLater).TotalSeconds, left.TotalSeconds - 65, left.TotalSeconds + 5);
+        }
+
+        [Fact]
+        public void LateInTheEveningThePeriodThatRunsPastMidnightIsTheRunningOne()
+        {
+            var phone = new Phone();
+            // Late evening: late enough that a period that started before now ends after midnight, and
+            // at least five minutes before midnight.
+            phone.At(DateTime.UtcNow.Minute < 55 ? 23 : 22);
+            double zone = double.Parse(phone.Device["DEVICE_LOCATION"].Split(',')[1]) / 15;
+            DateTime now = phone.Now;
+            // A place where one of today's periods started before now and ends in the midnight hour.
+            double longitude = Enumerable.Range(-1500, 3000).Select(i => zone * 15 + i / 100.0).First(lon =>
+                AstroManager.GetChogadiaForDay(now.Date, zone, lon.ToString(CultureInfo.InvariantCulture), "20", "", AyanamshName.Chitrapaksha)
+                    .Any(p => string.CompareOrdinal(p.StartTime, "12:00") > 0 && string.CompareOrdinal(p.StartTime, now.ToString("HH:mm")) < 0 && p.EndTime.StartsWith("00:")));
+            phone.Device["DEVICE_LOCATION"] = "20," + longitude.ToString(CultureInfo.InvariantCulture);
+
+            string main = phone.Run(Phone.SaveLocation.Concat(new[] { "wait 1" }).ToArray())[3];
+            var running = Phone.Periods(main).Single(p => p.EndsWith("(highlighted)"));
+            string range = Regex.Match(running, @"\d\d:\d\d PM to 12:\d\d AM").Value;
+            Assert.NotEmpty(range);
+            Assert.Contains(running.Split(' ')[0] + "\n-\n" + range + "\n", main);
+            var countdown = TimeSpan.Parse(Regex.Match(main, @"\n(\d\d:\d\d:\d\d)\n").Groups[1].Value);
+            var left = Clock(range.Substring(12)) + TimeSpan.FromDays(1) - phone.Now.TimeOfDay;
+            Assert.InRange(countdown.TotalSeconds, left.TotalSeconds - 65, left.TotalSeconds + 5);
         }
 
         [Fact]

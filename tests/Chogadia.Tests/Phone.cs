@@ -48,9 +48,12 @@ namespace Chogadia.Tests
         /// Puts the phone in a time zone where it is now about noon, at a place that lies in it,
         /// so that the day's running period is well inside the day.
         /// </summary>
-        public void AtNoon()
+        public void AtNoon() => At(12);
+
+        /// <summary>Puts the phone in a time zone where it is now the hour, at a place that lies in it.</summary>
+        public void At(int hour)
         {
-            int offset = 12 - DateTime.UtcNow.Hour;
+            int offset = hour - DateTime.UtcNow.Hour;
             if (offset > 14) offset -= 24;
             Device["TZ"] = "Etc/GMT" + (offset <= 0 ? "+" : "-") + Math.Abs(offset);
             Device["DEVICE_LOCATION"] = "20," + (offset * 15);
