@@ -1,9 +1,6 @@
 using System;
-using System.Globalization;
 using System.Linq;
 using System.Text.RegularExpressions;
-using AstrobixDat;
-using Calculator202x.Calculator;
 using Xunit;
 
 namespace Chogadia.Tests
@@ -53,13 +50,9 @@ namespace Chogadia.Tests
             // Late evening: late enough that a period that started before now ends after midnight, and
             // at least five minutes before midnight.
             phone.At(DateTime.UtcNow.Minute < 55 ? 23 : 22);
-            double zone = double.Parse(phone.Device["DEVICE_LOCATION"].Split(',')[1]) / 15;
-            DateTime now = phone.Now;
+            string now = phone.Now.ToString("HH:mm");
             // A place where one of today's periods started before now and ends in the midnight hour.
-            double longitude = Enumerable.Range(-1500, 3000).Select(i => zone * 15 + i / 100.0).First(lon =>
-                AstroManager.GetChogadiaForDay(now.Date, zone, lon.ToString(CultureInfo.InvariantCulture), "20", "", AyanamshName.Chitrapaksha)
-                    .Any(p => string.CompareOrdinal(p.StartTime, "12:00") > 0 && string.CompareOrdinal(p.StartTime, now.ToString("HH:mm")) < 0 && p.EndTime.StartsWith("00:")));
-            phone.Device["DEVICE_LOCATION"] = "20," + longitude.ToString(CultureInfo.InvariantCulture);
+            phone.MoveTo(p => string.CompareOrdinal(p.StartTime, "12:00") > 0 && string.CompareOrdinal(p.StartTime, now) < 0 && p.EndTime.StartsWith("00:"));
 
             string main = phone.Run(Phone.SaveLocation.Concat(new[] { "wait 1" }).ToArray())[3];
             var running = Phone.Periods(main).Single(p => p.EndsWith("(highlighted)"));

@@ -2,7 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Globalization;
 using System.Linq;
+using AstrobixDat;
+using Calculator202x.Calculator;
+using static Chogadia.Models.GetData;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -57,6 +61,18 @@ namespace Chogadia.Tests
             if (offset > 14) offset -= 24;
             Device["TZ"] = "Etc/GMT" + (offset <= 0 ? "+" : "-") + Math.Abs(offset);
             Device["DEVICE_LOCATION"] = "20," + (offset * 15);
+        }
+
+        /// <summary>
+        /// Moves the phone's position east or west of its zone's middle, to the first place where
+        /// one of today's periods matches.
+        /// </summary>
+        public void MoveTo(Func<ChogadiaData, bool> period)
+        {
+            double zone = double.Parse(Device["DEVICE_LOCATION"].Split(',')[1]) / 15;
+            double longitude = Enumerable.Range(-1500, 3000).Select(i => zone * 15 + i / 100.0).First(lon =>
+                AstroManager.GetChogadiaForDay(Now.Date, zone, lon.ToString(CultureInfo.InvariantCulture), "20", "", AyanamshName.Chitrapaksha).Any(period));
+            Device["DEVICE_LOCATION"] = "20," + longitude.ToString(CultureInfo.InvariantCulture);
         }
 
         /// <summary>The clock of the phone's time zone.</summary>

@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.Linq;
-using AstrobixDat;
-using Calculator202x.Calculator;
 using Chogadia.Services;
 using static Chogadia.Models.GetData;
 using Xunit;
@@ -32,14 +29,10 @@ namespace Chogadia.Tests
             phone.AtNoon();
             // A place a little east or west of the zone's middle, where one of today's periods
             // starts soon after the settings are saved.
-            double zone = double.Parse(phone.Device["DEVICE_LOCATION"].Split(',')[1]) / 15;
             // The first whole minute at least 20 seconds away, for the app's start and the settings.
             DateTime now = phone.Now, margin = now.AddSeconds(20);
             DateTime soon = margin.AddTicks(TimeSpan.TicksPerMinute - margin.Ticks % TimeSpan.TicksPerMinute);
-            double longitude = Enumerable.Range(-1500, 3000).Select(i => zone * 15 + i / 100.0).First(lon =>
-                AstroManager.GetChogadiaForDay(now.Date, zone, lon.ToString(CultureInfo.InvariantCulture), "20", "", AyanamshName.Chitrapaksha)
-                    .Any(p => p.StartTime == soon.ToString("HH:mm")));
-            phone.Device["DEVICE_LOCATION"] = "20," + longitude.ToString(CultureInfo.InvariantCulture);
+            phone.MoveTo(p => p.StartTime == soon.ToString("HH:mm"));
 
             var screens = phone.Run(Phone.SaveLocation.Concat(new[] { "1", "1", "2", "3", "4", "5", "6", "7", "8", "wait " + ((int)(soon - now).TotalSeconds + 3) }).ToArray());
             Assert.Matches(@"\[alert\] Chogadia: (Amrit|Kaal|Shubh|Rog|Udveg|Chara|Laabh) Choghadiya has started", string.Concat(screens.Skip(4)));
