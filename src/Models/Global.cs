@@ -54,8 +54,9 @@ namespace Chogadia.Models
         }
 
         /// <summary>
-        /// Because this is async void, exceptions thrown before the try block, such as a failed
-        /// SendAsync, are not caught here and reach the synchronization context.
+        /// Because this is async void, the try covers the request too, so a failed SendAsync (no
+        /// working internet) is swallowed like a failed parse and never reaches the
+        /// synchronization context.
         /// </summary>
         public static async void GetAndroidStoreAppVersion()
         {
@@ -79,9 +80,9 @@ namespace Chogadia.Models
                         request.Headers.TryAddWithoutValidation("User-Agent", "Mozilla/5.0 (Windows NT 6.2; WOW64; rv:19.0) Gecko/20100101 Firefox/19.0");
                         request.Headers.TryAddWithoutValidation("Accept-Charset", "ISO-8859-1");
 
-                        using (var response = await client.SendAsync(request).ConfigureAwait(false))
+                        try
                         {
-                            try
+                            using (var response = await client.SendAsync(request).ConfigureAwait(false))
                             {
                                 response.EnsureSuccessStatusCode();
                                 var html = await response.Content.ReadAsStringAsync().ConfigureAwait(false);
@@ -94,18 +95,18 @@ namespace Chogadia.Models
 
                                 if (newestVersion != "Unknown")
                                 {
-                                    // Compares plain strings, so a store version that differs only
-                                    // in format, or that is older, still shows the popup.
-                                    if (newestVersion != appVersion)
+                                    // Compares the numbers, so only a newer store version shows the
+                                    // popup.
+                                    if (Version.Parse(newestVersion) > Version.Parse(appVersion))
                                     {
                                         await PopupNavigation.Instance.PushAsync(new UpdateAppPopUp());
                                     }
                                 }
                             }
-                            catch
-                            {
-                                // do nothing.
-                            }
+                        }
+                        catch
+                        {
+                            // do nothing.
                         }
                     }
                 }

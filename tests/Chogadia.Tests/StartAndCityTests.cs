@@ -51,12 +51,21 @@ namespace Chogadia.Tests
         }
 
         [Fact]
-        public void StoreCheckIsSkippedOffline()
+        public void StoreCheckIsSkippedOfflineAndAFailedOneLeavesTheAppRunning()
         {
             var phone = new Phone();
             var screens = phone.Run();
             Assert.Contains("Search City", screens.Last());
             Assert.DoesNotContain("Update Available", string.Concat(screens));
+
+            // A new day on a wifi without internet: the check runs, its request fails (Run asserts
+            // that no error reached the phone) and the app goes on.
+            using (var db = new SQLiteConnection(Path.Combine(phone.Data, "Chogadia.db3")))
+                db.Execute("UPDATE appUpdate SET showDate = ?", "01/01/2000");
+            phone.Device["DEVICE_NETWORK"] = "wifi";
+            Assert.Contains("Search City", phone.Run("1 Del").Last());
+            using (var db = new SQLiteConnection(Path.Combine(phone.Data, "Chogadia.db3")))
+                Assert.Equal(DateTime.Now.ToString("dd/MM/yyyy"), db.ExecuteScalar<string>("SELECT showDate FROM appUpdate"));
         }
     }
 }
