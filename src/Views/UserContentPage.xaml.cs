@@ -149,7 +149,7 @@ namespace Chogadia.Views
             Global.chogadia.DateTimenow = date;
             await FindData(date);
         }
-        void weekday_clicked(System.Object sender, System.EventArgs e)
+        async void weekday_clicked(System.Object sender, System.EventArgs e)
         {
             // ClassId on each weekday tile is a number from 1 (Monday) to 7 (Sunday);
             // Convert.ToInt32 throws if it is missing or not numeric.
@@ -174,9 +174,9 @@ namespace Chogadia.Views
                         Global.chogadia.DateTimenow = Global.chogadia.DateTimenow.AddDays(5);
                     if (s == 7)
                         Global.chogadia.DateTimenow = Global.chogadia.DateTimenow.AddDays(6);
-                    // A fresh page is pushed so its constructor reads the updated
-                    // Global.chogadia.DateTimenow.
-                    Navigation.PushAsync(new UserContentPage());
+                    // A fresh page replaces this one, as on the other day changes, so its
+                    // constructor reads the updated Global.chogadia.DateTimenow.
+                    await FindData(Global.chogadia.DateTimenow);
                     break;
                 case "Tuesday":
                     if (s == 1)
@@ -191,7 +191,7 @@ namespace Chogadia.Views
                         Global.chogadia.DateTimenow = Global.chogadia.DateTimenow.AddDays(4);
                     if (s == 7)
                         Global.chogadia.DateTimenow = Global.chogadia.DateTimenow.AddDays(5);
-                    Navigation.PushAsync(new UserContentPage());
+                    await FindData(Global.chogadia.DateTimenow);
                     break;
                 case "Wednesday":
                     if (s == 1)
@@ -208,7 +208,7 @@ namespace Chogadia.Views
                         Global.chogadia.DateTimenow = Global.chogadia.DateTimenow.AddDays(3);
                     if (s == 7)
                         Global.chogadia.DateTimenow = Global.chogadia.DateTimenow.AddDays(4);
-                    Navigation.PushAsync(new UserContentPage());
+                    await FindData(Global.chogadia.DateTimenow);
                     break;
                 case "Thursday":
                     if (s == 1)
@@ -225,7 +225,7 @@ namespace Chogadia.Views
                         Global.chogadia.DateTimenow = Global.chogadia.DateTimenow.AddDays(2);
                     if (s == 7)
                         Global.chogadia.DateTimenow = Global.chogadia.DateTimenow.AddDays(3);
-                    Navigation.PushAsync(new UserContentPage());
+                    await FindData(Global.chogadia.DateTimenow);
                     break;
                 case "Friday":
                     if (s == 1)
@@ -242,7 +242,7 @@ namespace Chogadia.Views
                         Global.chogadia.DateTimenow = Global.chogadia.DateTimenow.AddDays(1);
                     if (s == 7)
                         Global.chogadia.DateTimenow = Global.chogadia.DateTimenow.AddDays(2);
-                    Navigation.PushAsync(new UserContentPage());
+                    await FindData(Global.chogadia.DateTimenow);
                     break;
                 case "Saturday":
                     if (s == 1)
@@ -259,7 +259,7 @@ namespace Chogadia.Views
                         Global.chogadia.DateTimenow = Global.chogadia.DateTimenow.AddDays(0);
                     if (s == 7)
                         Global.chogadia.DateTimenow = Global.chogadia.DateTimenow.AddDays(1);
-                    Navigation.PushAsync(new UserContentPage());
+                    await FindData(Global.chogadia.DateTimenow);
                     break;
                 case "Sunday":
                     if (s == 1)
@@ -276,7 +276,7 @@ namespace Chogadia.Views
                         Global.chogadia.DateTimenow = Global.chogadia.DateTimenow.AddDays(-1);
                     if (s == 7)
                         Global.chogadia.DateTimenow = Global.chogadia.DateTimenow.AddDays(0);
-                    Navigation.PushAsync(new UserContentPage());
+                    await FindData(Global.chogadia.DateTimenow);
                     break;
             }
 

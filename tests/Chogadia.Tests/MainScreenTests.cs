@@ -1,6 +1,10 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
+using System.Threading;
+using Xamarin.Forms;
+using Xamarin.Forms.Internals;
 using Xunit;
 
 namespace Chogadia.Tests
@@ -91,6 +95,52 @@ namespace Chogadia.Tests
             Assert.Contains("Wed,09 Dec 2026", screens[7]);
             Assert.StartsWith("Laabh -Gain", Phone.Periods(screens[7])[0]);
             Assert.StartsWith("Udveg -Bad", Phone.Periods(screens[7])[8]);
+        }
+
+        [Fact]
+        public void WeekdayTilesReplaceTheShownPageAsTheOtherDayChangesDo()
+        {
+            // In this process, to see the detail's navigation stack, which the screen doesn't show.
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", Directory.CreateTempSubdirectory().FullName);
+            Environment.SetEnvironmentVariable("DEVICE_LOCATION", "20,80");
+            var loop = new Host.MainLoop();
+            new Thread(loop.Loop) { IsBackground = true }.Start();
+            Device.PlatformServices = new Host.PlatformServices(loop);
+            DependencyService.Register<ISystemResourcesProvider, Host.SystemResources>();
+            var screen = new Host.Screen();
+            var output = new StringWriter();
+            var console = Console.Out;
+            Console.SetOut(output);
+            try
+            {
+                string Show()
+                {
+                    Thread.Sleep(300);
+                    loop.Run(() => { screen.EnablePages(); screen.Print(); });
+                    return output.ToString().Substring(output.ToString().LastIndexOf("----"));
+                }
+                loop.Run(() => Application.Current = new App());
+                Show();
+                loop.Run(() => screen.Do("1", "x"));
+                Show();
+                loop.Run(() => screen.Do("2", null));
+                Show();
+                var days = ((MasterDetailPage)((NavigationPage)Application.Current.MainPage).CurrentPage).Detail.Navigation;
+                int pages = days.NavigationStack.Count;
+                // Today's tile too, which shows the same day again.
+                foreach (var day in new[] { DateTime.Now.ToString("ddd"), "Wed", "Thu" })
+                {
+                    string shown = Show();
+                    loop.Run(() => screen.Do(Phone.Target(shown, day), null));
+                }
+                Assert.Contains("Thu (yellow)", Show());
+                Assert.Equal(pages, days.NavigationStack.Count);
+            }
+            finally
+            {
+                Console.SetOut(console);
+                Environment.SetEnvironmentVariable("DEVICE_LOCATION", null);
+            }
         }
     }
 }
