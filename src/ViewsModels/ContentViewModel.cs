@@ -285,9 +285,9 @@ namespace Chogadia.ViewsModels
                     setweek();
 
                     // This blocks until the slot list is built, because the timer step reads that
-                    // list. The timer step itself is started without waiting for it to finish.
+                    // list. The timer step runs here on the main thread, where its timers also count.
                     Task.Run(async () => await GenerateSource()).Wait();
-                    Task.Run(async () => await GenerateTimerSource());
+                    GenerateTimerSource();
                 }
             }
             
@@ -376,17 +376,16 @@ namespace Chogadia.ViewsModels
         }
 
         /// <summary>
-        /// Makes an end time in the midnight hour fall on the next day, so a slot running past
-        /// midnight still ends after its start. For example, "12:15 AM" becomes 00:15 tomorrow.
-        /// Any other value is parsed as a time today.
+        /// Makes a time earlier than the day's first start (its sunrise) fall on the next day, so a
+        /// slot running past midnight still ends after its start. For example, "01:15 AM" becomes
+        /// 01:15 tomorrow. Any other value is parsed as a time today.
         /// </summary>
         public DateTime Converttime(string time)
         {
-            if (DateTime.Parse(time).Hour == 0)
+            if (DateTime.Parse(time) < DateTime.Parse(nodeImageInfo1[0].StartTime))
             {
 
-                int a = int.Parse(time.Substring(3, 2));
-                DateTime endtime = DateTime.Parse("00" + ":" + a.ToString() + " AM").AddDays(1);
+                DateTime endtime = DateTime.Parse(time).AddDays(1);
 
                 return endtime;
             }
@@ -424,9 +423,11 @@ namespace Chogadia.ViewsModels
 
         }
         /// <summary>
-        /// Scans the slots in list order and takes the first one whose end is after now, so the
-        /// list must be in chronological order. If no slot ends later, the shared values are left
-        /// unchanged.
+        /// Scans the slots in list order and takes the first one whose end is more than a second
+        /// after now, so the list must be in chronological order. The count drops the fraction of
+        /// a second, so it reaches zero up to a second before the end; passing over a slot with
+        /// less than a second left lets the rerun at zero move on. If no slot ends later, the
+        /// shared values are left unchanged.
         /// </summary>
         public void GetTimerSeconds()
         {
@@ -437,7 +438,7 @@ namespace Chogadia.ViewsModels
                     start = DateTime.Parse(item.StartTime);
                     end = Converttime(item.EndTime);
                     now = DateTime.Now;
-                    if (DateTime.Compare(end, now) > 0)
+                    if (DateTime.Compare(end, now.AddSeconds(1)) > 0)
                     {
                         Global.chogadia.CurrentChogadia = item.ChogadiaName;
                         Global.chogadia.RunningColor = item.ChogadiaColor;
@@ -543,7 +544,7 @@ namespace Chogadia.ViewsModels
                 // parses them again in that form.
                 item.StartTime = convert(item.StartTime);
                 item.EndTime = convert(item.EndTime);
-                start = DateTime.Parse(item.StartTime);
+                start = Converttime(item.StartTime);
                 end = Converttime(item.EndTime);
                 now = DateTime.Now;
                 // The current slot is highlighted only when the shown date is today; every slot of
@@ -575,28 +576,30 @@ namespace Chogadia.ViewsModels
         public static bool counter;
         /// <summary>
         /// Computes the seconds left in the current slot and starts a one-second display timer.
-        /// When the count reaches zero, the method runs again for the next slot.
+        /// When the count reaches zero, the method runs again for the next slot, and its timer
+        /// replaces this one.
         /// </summary>
         private async Task GenerateTimerSource()
         {
             GetTimerSeconds();
+            bool replaced = false;
 
 
 
-            // counter is static, so it is shared by every instance. Only the first timer ever
-            // started decrements the shared TotalSecond. Timers started later only redisplay its
-            // value.
+            // counter is static, so it is shared by every instance. Only one timer at a time
+            // decrements the shared TotalSecond. The other timers only redisplay its value.
             if (counter != true)
             {
                 stopwatchdateTime = TimeSpan.FromSeconds(Global.chogadia.TotalSecond);
 
-                // The callback returns true, so Device.StartTimer repeats it every second with no
-                // end. Each new call to this method adds another timer and leaves the earlier ones
-                // running.
+                // Device.StartTimer repeats the callback every second until the rerun at zero has
+                // started the timer that replaces it.
                 Device.StartTimer(
                     TimeSpan.FromSeconds(1),
                     () =>
                     {
+                        if (replaced)
+                            return false;
                         // stopwatchDateTime raises PropertyChanged, so it is updated on the main
                         // thread where the bound view lives.
                         Device.BeginInvokeOnMainThread(() =>
@@ -609,10 +612,11 @@ namespace Chogadia.ViewsModels
                            if ((stopwatchDateTime.TotalSeconds == 0) || (Global.chogadia.TotalSecond == 0))
                             {
                                 // The rerun at zero calls GetTimerSeconds again, which moves to
-                                // the first slot whose end is still ahead.
-                                Task.Run(async () =>
-                              await GenerateTimerSource()
-                                );
+                                // the first slot whose end is still ahead, and hands the count to
+                                // the timer it starts.
+                                replaced = true;
+                                counter = false;
+                                GenerateTimerSource();
                             };
 
                         });
@@ -629,6 +633,8 @@ namespace Chogadia.ViewsModels
                     TimeSpan.FromSeconds(1),
                     () =>
                     {
+                        if (replaced)
+                            return false;
                         Device.BeginInvokeOnMainThread(() =>
                         {
                             Global.chogadia.TotalSecond = Global.chogadia.TotalSecond;
@@ -638,9 +644,8 @@ namespace Chogadia.ViewsModels
 
                             if ((stopwatchDateTime.TotalSeconds == 0) || (Global.chogadia.TotalSecond == 0))
                             {
-                                Task.Run(async () =>
-                              await GenerateTimerSource()
-                                );
+                                replaced = true;
+                                GenerateTimerSource();
                             };
                         });
 

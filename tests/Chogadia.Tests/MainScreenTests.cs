@@ -51,16 +51,15 @@ namespace Chogadia.Tests
         public void LateInTheEveningThePeriodThatRunsPastMidnightIsTheRunningOne()
         {
             var phone = new Phone();
-            // Late evening: late enough that a period that started before now ends after midnight, and
-            // at least five minutes before midnight.
-            phone.At(DateTime.UtcNow.Minute < 55 ? 23 : 22);
+            // Ten minutes before midnight, at a place where one of today's periods started before
+            // now and ends after one o'clock, so the periods after it lie wholly past midnight.
+            phone.At(new TimeSpan(23, 50, 0));
             string now = phone.Now.ToString("HH:mm");
-            // A place where one of today's periods started before now and ends in the midnight hour.
-            phone.MoveTo(p => string.CompareOrdinal(p.StartTime, "12:00") > 0 && string.CompareOrdinal(p.StartTime, now) < 0 && p.EndTime.StartsWith("00:"));
+            phone.MoveTo(p => string.CompareOrdinal(p.StartTime, "12:00") > 0 && string.CompareOrdinal(p.StartTime, now) < 0 && p.EndTime.StartsWith("01:"));
 
             string main = phone.Run(Phone.SaveLocation.Concat(new[] { "wait 1" }).ToArray())[3];
             var running = Phone.Periods(main).Single(p => p.EndsWith("(highlighted)"));
-            string range = Regex.Match(running, @"\d\d:\d\d PM to 12:\d\d AM").Value;
+            string range = Regex.Match(running, @"\d\d:\d\d PM to 01:\d\d AM").Value;
             Assert.NotEmpty(range);
             Assert.Contains(running.Split(' ')[0] + "\n-\n" + range + "\n", main);
             var countdown = TimeSpan.Parse(Regex.Match(main, @"\n(\d\d:\d\d:\d\d)\n").Groups[1].Value);

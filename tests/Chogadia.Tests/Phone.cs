@@ -1,4 +1,5 @@
 using System;
+using System.Buffers.Binary;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
@@ -21,6 +22,7 @@ namespace Chogadia.Tests
     {
         public readonly string Data = Directory.CreateTempSubdirectory().FullName;
         public readonly Dictionary<string, string> Device = new Dictionary<string, string>();
+        TimeSpan offset;
 
         /// <summary>
         /// Starts the app and types the commands; returns what the start showed, then for each
@@ -55,12 +57,25 @@ namespace Chogadia.Tests
         public void AtNoon() => At(12);
 
         /// <summary>Puts the phone in a time zone where it is now the hour, at a place that lies in it.</summary>
-        public void At(int hour)
+        public void At(int hour) => At(new TimeSpan(hour, DateTime.UtcNow.Minute, DateTime.UtcNow.Second));
+
+        /// <summary>
+        /// Puts the phone in a time zone where it is now the time of day, to the nearest minute, at
+        /// a place that lies in it: a zone file of one offset.
+        /// </summary>
+        public void At(TimeSpan time)
         {
-            int offset = hour - DateTime.UtcNow.Hour;
-            if (offset > 14) offset -= 24;
-            Device["TZ"] = "Etc/GMT" + (offset <= 0 ? "+" : "-") + Math.Abs(offset);
-            Device["DEVICE_LOCATION"] = "20," + (offset * 15);
+            int minutes = (int)Math.Round((time - DateTime.UtcNow.TimeOfDay).TotalMinutes);
+            offset = TimeSpan.FromMinutes((minutes + 34 * 60) % (24 * 60) - 10 * 60);
+            var zone = new byte[54];
+            "TZif"u8.CopyTo(zone);
+            BinaryPrimitives.WriteInt32BigEndian(zone.AsSpan(36), 1);
+            BinaryPrimitives.WriteInt32BigEndian(zone.AsSpan(40), 4);
+            BinaryPrimitives.WriteInt32BigEndian(zone.AsSpan(44), (int)offset.TotalSeconds);
+            zone[50] = (byte)'Z';
+            Device["TZ"] = Path.Combine(Data, "zone");
+            File.WriteAllBytes(Device["TZ"], zone);
+            Device["DEVICE_LOCATION"] = "20," + (offset.TotalHours * 15).ToString(CultureInfo.InvariantCulture);
         }
 
         /// <summary>
@@ -69,14 +84,15 @@ namespace Chogadia.Tests
         /// </summary>
         public void MoveTo(Func<ChogadiaData, bool> period)
         {
-            double zone = double.Parse(Device["DEVICE_LOCATION"].Split(',')[1]) / 15;
-            double longitude = Enumerable.Range(-1500, 3000).Select(i => zone * 15 + i / 100.0).First(lon =>
+            // The zone as the app passes it on: "hh.mm" read as a number.
+            double zone = double.Parse((offset < TimeSpan.Zero ? "-" : "") + offset.ToString(@"hh\.mm"), CultureInfo.InvariantCulture);
+            double longitude = Enumerable.Range(-1500, 3000).Select(i => offset.TotalHours * 15 + i / 100.0).First(lon =>
                 AstroManager.GetChogadiaForDay(Now.Date, zone, lon.ToString(CultureInfo.InvariantCulture), "20", "", AyanamshName.Chitrapaksha).Any(period));
             Device["DEVICE_LOCATION"] = "20," + longitude.ToString(CultureInfo.InvariantCulture);
         }
 
         /// <summary>The clock of the phone's time zone.</summary>
-        public DateTime Now => TimeZoneInfo.ConvertTimeFromUtc(DateTime.UtcNow, TimeZoneInfo.FindSystemTimeZoneById(Device["TZ"]));
+        public DateTime Now => DateTime.UtcNow + offset;
 
         /// <summary>Saves the device's position from the city screen's "Click here".</summary>
         public static readonly string[] SaveLocation = { "1 x", "2" };

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Text.RegularExpressions;
 using Chogadia.Services;
 using static Chogadia.Models.GetData;
 using Xunit;
@@ -23,7 +24,7 @@ namespace Chogadia.Tests
         }
 
         [Fact]
-        public void APeriodThatStartsWhileTheAppRunsBringsItsNotification()
+        public void APeriodThatStartsWhileTheAppRunsBringsItsNotificationAndTheCountdownMovesOn()
         {
             var phone = new Phone();
             phone.AtNoon();
@@ -35,7 +36,16 @@ namespace Chogadia.Tests
             phone.MoveTo(p => p.StartTime == soon.ToString("HH:mm"));
 
             var screens = phone.Run(Phone.SaveLocation.Concat(new[] { "1", "1", "2", "3", "4", "5", "6", "7", "8", "wait " + ((int)(soon - now).TotalSeconds + 3) }).ToArray());
-            Assert.Matches(@"\[alert\] Chogadia: (Amrit|Kaal|Shubh|Rog|Udveg|Chara|Laabh) Choghadiya has started", string.Concat(screens.Skip(4)));
+            var started = Regex.Match(string.Concat(screens.Skip(4)), @"\[alert\] Chogadia: (Amrit|Kaal|Shubh|Rog|Udveg|Chara|Laabh) Choghadiya has started");
+            Assert.True(started.Success);
+
+            // The previous period ended meanwhile: the header shows the new one, counting down to its end.
+            string main = screens.Last();
+            Assert.Contains("\n" + started.Groups[1].Value + "\n-\n", main);
+            string period = Phone.Periods(main).Single(p => p.Contains(" " + soon.ToString("hh:mm tt") + " to "));
+            var left = DateTime.Parse(Regex.Match(period, @"to (\d\d:\d\d [AP]M)").Groups[1].Value).TimeOfDay - phone.Now.TimeOfDay;
+            var countdown = TimeSpan.Parse(Regex.Match(main, @"\n(\d\d:\d\d:\d\d)\n").Groups[1].Value);
+            Assert.InRange(countdown.TotalSeconds, left.TotalSeconds - 65, left.TotalSeconds + 5);
         }
 
         [Fact]
