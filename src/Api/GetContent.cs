@@ -77,14 +77,14 @@ namespace Chogadia.Api
 
             var hororesponse = await Client.ExecuteTaskAsync(request);
 
-            // Only transport errors are checked, so an HTTP error status with a body still reaches
-            // the JSON parsing below.
-            if (!string.IsNullOrEmpty(hororesponse.ErrorMessage))
+            // Transport errors and HTTP error statuses both return a failed result, so only a
+            // successful answer reaches the JSON parsing below.
+            if (!string.IsNullOrEmpty(hororesponse.ErrorMessage) || !hororesponse.IsSuccessful)
             {
                 return new ApiProperty
                 {
                     Posted = false,
-                    Error = hororesponse.ErrorMessage
+                    Error = hororesponse.ErrorMessage ?? hororesponse.StatusDescription
 
                 };
             }

@@ -23,16 +23,13 @@ namespace Chogadia.Views
         }
 
         /// <summary>
-        /// Builds DateTimeZone as "yyyy-MM-dd hh:mm tt -" plus TimeZone. Substring(1, 4) keeps four
-        /// characters after the first of the TimeSpan string, e.g. an offset of 05:30:00 gives
-        /// "5:30".
+        /// Builds DateTimeZone as "yyyy-MM-dd hh:mm tt " plus TimeZone, the offset with its sign,
+        /// e.g. an offset of 05:30:00 gives "+5:30" and -03:00:00 gives "-3:00".
         /// </summary>
         public static void GetTimeZone()
         {
             var TimeZoneTS = System.TimeZoneInfo.Local.GetUtcOffset(System.DateTime.UtcNow);
-            // Substring(1, 4) needs a string of at least five characters; a TimeSpan always prints
-            // "hh:mm:ss" or longer.
-            TimeZone = TimeZoneTS.ToString().Substring(1, 4);
+            TimeZone = (TimeZoneTS < System.TimeSpan.Zero ? "-" : "+") + TimeZoneTS.ToString(@"h\:mm");
 
             var date = System.DateTime.Now;
             var days = date.AddDays(0);
@@ -40,7 +37,7 @@ namespace Chogadia.Views
             var month = System.DateTime.Now.ToString("MM");
             var year = System.DateTime.Now.ToString("yyyy");
             var time = System.DateTime.Now.ToString("hh:mm tt");
-            DateTimeZone = year + "-" + month + "-" + day + " " + time + " -" + TimeZone;
+            DateTimeZone = year + "-" + month + "-" + day + " " + time + " " + TimeZone;
         }
         /// <summary>
         /// Uses the TimeZone that GetTimeZone last set; if GetTimeZone has not run, TimeZone is
@@ -50,16 +47,15 @@ namespace Chogadia.Views
         {
             var date = System.DateTime.Now;
             date = date.AddDays(1);
-            // Only the day comes from tomorrow; month and year come from today, so on 31 March
-            // this gives "-03-01", not April.
+            // Day, month and year all come from tomorrow, so on 31 March this gives "-04-01".
             var day = date.Date.ToString("dd");
-            var month = System.DateTime.Now.ToString("MM");
-            var year = System.DateTime.Now.ToString("yyyy");
+            var month = date.ToString("MM");
+            var year = date.ToString("yyyy");
             var time = System.DateTime.Now.ToString("hh:mm tt");
             var newDay = year + "-" + month + "-" + day + " " + time;
 
             TimeZone.ToString().Substring(1, 4);
-            DateTimeZone = newDay + " -" + TimeZone;
+            DateTimeZone = newDay + " " + TimeZone;
         }
         void ImageButton_Clicked(object sender, System.EventArgs e)
         {

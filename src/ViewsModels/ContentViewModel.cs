@@ -183,16 +183,16 @@ namespace Chogadia.ViewsModels
             return nodeImageInfo;
         }
         /// <summary>
-        /// Marks today's weekday yellow. ToString("ddd") follows the current culture, so a match
-        /// needs its abbreviation to equal the English three-letter names in studentList. The
-        /// colours are never reset to white here.
+        /// Marks today's weekday yellow. The abbreviation is taken in the invariant culture, so it
+        /// matches the English three-letter names in studentList whatever the device's language.
+        /// The colours are never reset to white here.
         /// </summary>
         public  void setweek()
         {
             Global.chogadia.DateTimenow.ToString("ddd");
             foreach (var students in studentList)
             {
-                if (Global.chogadia.DateTimenow.ToString("ddd") == (students.Name.Substring(0, 3)))
+                if (Global.chogadia.DateTimenow.ToString("ddd", System.Globalization.CultureInfo.InvariantCulture) == (students.Name.Substring(0, 3)))
                 {
                     students.Color = "Yellow";
                 }
@@ -347,14 +347,16 @@ namespace Chogadia.ViewsModels
         }
         /// <summary>
         /// Turns the local UTC offset into the "hh.mm" text that the calculators parse as a number.
-        /// For example, an offset of 05:30:00 gives "05.30", which double.Parse reads as 5.3.
+        /// For example, an offset of 05:30:00 gives "05.30", which double.Parse reads as 5.3, and
+        /// -03:30:00 gives "-03.30".
         /// </summary>
         public static void GetTimeZone()
         {
-            string timezn = (TimeZoneInfo.Local.GetUtcOffset(System.DateTime.UtcNow)).ToString().ToString();
+            TimeSpan offset = TimeZoneInfo.Local.GetUtcOffset(System.DateTime.UtcNow);
+            string timezn = offset.Duration().ToString();
             string first = timezn.Substring(0, 2);
             string second = timezn.Substring(3, 2);
-            timezone = first + '.' + second;
+            timezone = (offset < TimeSpan.Zero ? "-" : "") + first + '.' + second;
             Global.chogadia.Timezone = timezone;
         }
 

@@ -2,6 +2,7 @@ using Chogadia.Models;
 using Rg.Plugins.Popup.Services;
 using System;
 using System.Threading.Tasks;
+using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 namespace Chogadia.Views.PopupPages
@@ -17,7 +18,8 @@ namespace Chogadia.Views.PopupPages
 
         public async Task LoadInterface()
         {
-           await Task.Run(async () =>
+           // Labels are views, so their texts are set on the main thread.
+           await Device.InvokeOnMainThreadAsync(() =>
             {
                 // These texts overwrite the Text values written in the XAML.
                 lblHeading.Text = "Obralin Chogadia";
