@@ -56,11 +56,11 @@ namespace Chogadia.Views
         /// </summary>
         protected override bool OnBackButtonPressed()
         {
-            var videoads = ApplikeModel.Get();
+            var appLike = ApplikeModel.Get();
 
             // The rating popup appears only after six or more recorded likes and only if the user
             // has not chosen never to see it again; otherwise the app closes with a toast.
-            if (!videoads.IsNeverShow && videoads.LikeCount >= 6)
+            if (!appLike.IsNeverShow && appLike.LikeCount >= 6)
             {
                 PopupNavigation.Instance.PushAsync(new LikeAppPopUp(), true);
             }
@@ -153,7 +153,7 @@ namespace Chogadia.Views
         {
             // ClassId on each weekday tile is a number from 1 (Monday) to 7 (Sunday);
             // Convert.ToInt32 throws if it is missing or not numeric.
-            int s = Convert.ToInt32(((StackLayout)sender).ClassId);
+            int tile = Convert.ToInt32(((StackLayout)sender).ClassId);
 
             // Moves the chosen date within its Monday-to-Sunday week. The day offset is the tile
             // number minus the current day's number, e.g. on Thursday (4) tapping tile 2 adds 2 -
@@ -162,119 +162,119 @@ namespace Chogadia.Views
             switch (Global.chogadia.DateTimenow.DayOfWeek.ToString())
             {
                 case "Monday":
-                    if (s == 2)
+                    if (tile == 2)
                         Global.chogadia.DateTimenow = Global.chogadia.DateTimenow.AddDays(1);
-                    if (s == 3)
+                    if (tile == 3)
                         Global.chogadia.DateTimenow = Global.chogadia.DateTimenow.AddDays(2);
-                    if (s == 4)
+                    if (tile == 4)
                         Global.chogadia.DateTimenow = Global.chogadia.DateTimenow.AddDays(3);
-                    if (s == 5)
+                    if (tile == 5)
                         Global.chogadia.DateTimenow = Global.chogadia.DateTimenow.AddDays(4);
-                    if (s == 6)
+                    if (tile == 6)
                         Global.chogadia.DateTimenow = Global.chogadia.DateTimenow.AddDays(5);
-                    if (s == 7)
+                    if (tile == 7)
                         Global.chogadia.DateTimenow = Global.chogadia.DateTimenow.AddDays(6);
                     // A fresh page replaces this one, as on the other day changes, so its
                     // constructor reads the updated Global.chogadia.DateTimenow.
                     await FindData(Global.chogadia.DateTimenow);
                     break;
                 case "Tuesday":
-                    if (s == 1)
+                    if (tile == 1)
                         Global.chogadia.DateTimenow = Global.chogadia.DateTimenow.AddDays(-1);
-                    if (s == 3)
+                    if (tile == 3)
                         Global.chogadia.DateTimenow = Global.chogadia.DateTimenow.AddDays(1);
-                    if (s == 4)
+                    if (tile == 4)
                         Global.chogadia.DateTimenow = Global.chogadia.DateTimenow.AddDays(2);
-                    if (s == 5)
+                    if (tile == 5)
                         Global.chogadia.DateTimenow = Global.chogadia.DateTimenow.AddDays(3);
-                    if (s == 6)
+                    if (tile == 6)
                         Global.chogadia.DateTimenow = Global.chogadia.DateTimenow.AddDays(4);
-                    if (s == 7)
+                    if (tile == 7)
                         Global.chogadia.DateTimenow = Global.chogadia.DateTimenow.AddDays(5);
                     await FindData(Global.chogadia.DateTimenow);
                     break;
                 case "Wednesday":
-                    if (s == 1)
+                    if (tile == 1)
                         Global.chogadia.DateTimenow = Global.chogadia.DateTimenow.AddDays(-2);
-                    if (s == 2)
+                    if (tile == 2)
                         Global.chogadia.DateTimenow = Global.chogadia.DateTimenow.AddDays(-1);
-                    if (s == 3)
+                    if (tile == 3)
                         Global.chogadia.DateTimenow = Global.chogadia.DateTimenow.AddDays(0);
-                    if (s == 4)
+                    if (tile == 4)
                         Global.chogadia.DateTimenow = Global.chogadia.DateTimenow.AddDays(1);
-                    if (s == 5)
+                    if (tile == 5)
                         Global.chogadia.DateTimenow = Global.chogadia.DateTimenow.AddDays(2);
-                    if (s == 6)
+                    if (tile == 6)
                         Global.chogadia.DateTimenow = Global.chogadia.DateTimenow.AddDays(3);
-                    if (s == 7)
+                    if (tile == 7)
                         Global.chogadia.DateTimenow = Global.chogadia.DateTimenow.AddDays(4);
                     await FindData(Global.chogadia.DateTimenow);
                     break;
                 case "Thursday":
-                    if (s == 1)
+                    if (tile == 1)
                         Global.chogadia.DateTimenow = Global.chogadia.DateTimenow.AddDays(-3);
-                    if (s == 2)
+                    if (tile == 2)
                         Global.chogadia.DateTimenow = Global.chogadia.DateTimenow.AddDays(-2);
-                    if (s == 3)
+                    if (tile == 3)
                         Global.chogadia.DateTimenow = Global.chogadia.DateTimenow.AddDays(-1);
-                    if (s == 4)
+                    if (tile == 4)
                         Global.chogadia.DateTimenow = Global.chogadia.DateTimenow.AddDays(0);
-                    if (s == 5)
+                    if (tile == 5)
                         Global.chogadia.DateTimenow = Global.chogadia.DateTimenow.AddDays(1);
-                    if (s == 6)
+                    if (tile == 6)
                         Global.chogadia.DateTimenow = Global.chogadia.DateTimenow.AddDays(2);
-                    if (s == 7)
+                    if (tile == 7)
                         Global.chogadia.DateTimenow = Global.chogadia.DateTimenow.AddDays(3);
                     await FindData(Global.chogadia.DateTimenow);
                     break;
                 case "Friday":
-                    if (s == 1)
+                    if (tile == 1)
                         Global.chogadia.DateTimenow = Global.chogadia.DateTimenow.AddDays(-4);
-                    if (s == 2)
+                    if (tile == 2)
                         Global.chogadia.DateTimenow = Global.chogadia.DateTimenow.AddDays(-3);
-                    if (s == 3)
+                    if (tile == 3)
                         Global.chogadia.DateTimenow = Global.chogadia.DateTimenow.AddDays(-2);
-                    if (s == 4)
+                    if (tile == 4)
                         Global.chogadia.DateTimenow = Global.chogadia.DateTimenow.AddDays(-1);
-                    if (s == 5)
+                    if (tile == 5)
                         Global.chogadia.DateTimenow = Global.chogadia.DateTimenow.AddDays(0);
-                    if (s == 6)
+                    if (tile == 6)
                         Global.chogadia.DateTimenow = Global.chogadia.DateTimenow.AddDays(1);
-                    if (s == 7)
+                    if (tile == 7)
                         Global.chogadia.DateTimenow = Global.chogadia.DateTimenow.AddDays(2);
                     await FindData(Global.chogadia.DateTimenow);
                     break;
                 case "Saturday":
-                    if (s == 1)
+                    if (tile == 1)
                         Global.chogadia.DateTimenow = Global.chogadia.DateTimenow.AddDays(-5);
-                    if (s == 2)
+                    if (tile == 2)
                         Global.chogadia.DateTimenow = Global.chogadia.DateTimenow.AddDays(-4);
-                    if (s == 3)
+                    if (tile == 3)
                         Global.chogadia.DateTimenow = Global.chogadia.DateTimenow.AddDays(-3);
-                    if (s == 4)
+                    if (tile == 4)
                         Global.chogadia.DateTimenow = Global.chogadia.DateTimenow.AddDays(-2);
-                    if (s == 5)
+                    if (tile == 5)
                         Global.chogadia.DateTimenow = Global.chogadia.DateTimenow.AddDays(-1);
-                    if (s == 6)
+                    if (tile == 6)
                         Global.chogadia.DateTimenow = Global.chogadia.DateTimenow.AddDays(0);
-                    if (s == 7)
+                    if (tile == 7)
                         Global.chogadia.DateTimenow = Global.chogadia.DateTimenow.AddDays(1);
                     await FindData(Global.chogadia.DateTimenow);
                     break;
                 case "Sunday":
-                    if (s == 1)
+                    if (tile == 1)
                         Global.chogadia.DateTimenow = Global.chogadia.DateTimenow.AddDays(-6);
-                    if (s == 2)
+                    if (tile == 2)
                         Global.chogadia.DateTimenow = Global.chogadia.DateTimenow.AddDays(-5);
-                    if (s == 3)
+                    if (tile == 3)
                         Global.chogadia.DateTimenow = Global.chogadia.DateTimenow.AddDays(-4);
-                    if (s == 4)
+                    if (tile == 4)
                         Global.chogadia.DateTimenow = Global.chogadia.DateTimenow.AddDays(-3);
-                    if (s == 5)
+                    if (tile == 5)
                         Global.chogadia.DateTimenow = Global.chogadia.DateTimenow.AddDays(-2);
-                    if (s == 6)
+                    if (tile == 6)
                         Global.chogadia.DateTimenow = Global.chogadia.DateTimenow.AddDays(-1);
-                    if (s == 7)
+                    if (tile == 7)
                         Global.chogadia.DateTimenow = Global.chogadia.DateTimenow.AddDays(0);
                     await FindData(Global.chogadia.DateTimenow);
                     break;
