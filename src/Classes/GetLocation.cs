@@ -26,8 +26,8 @@ namespace Chogadia.Classes
                 // settings.
                 if (location != null)
                 {
-                    longitude = Convert.ToDouble(location.Longitude);
-                    latitude = Convert.ToDouble(location.Latitude);
+                    longitude = location.Longitude;
+                    latitude = location.Latitude;
 
                     Global.chogadia.Logitude = longitude;
                     Global.chogadia.Latitude = latitude;

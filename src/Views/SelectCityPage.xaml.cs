@@ -149,10 +149,10 @@ namespace Chogadia.Views
         {
             var stackLayout = (StackLayout)sender;
             // ClassId holds the city id bound in the item template.
-            int b = Convert.ToInt32(stackLayout.ClassId);
+            int cityId = Convert.ToInt32(stackLayout.ClassId);
             // GetData writes the search text, whose TextChanged shows the list again, so the
             // details are shown after it.
-            GetData(b);
+            GetData(cityId);
             checkgrid.IsVisible = false;
             SubmenuGrid.IsVisible = true;
             CityList.IsVisible = false;
@@ -162,8 +162,7 @@ namespace Chogadia.Views
         public  static void GetTodayDate()
         {
             
-            DateTime safe = DateTime.Now;
-            Global.chogadia.DateTimenow = safe;
+            Global.chogadia.DateTimenow = DateTime.Now;
 
         }
 
@@ -172,16 +171,15 @@ namespace Chogadia.Views
             // Local offset at the current instant, so daylight saving is included. Duration()
             // drops the sign so the digit slicing below works for both east and west zones.
             TimeSpan offset = TimeZoneInfo.Local.GetUtcOffset(DateTime.UtcNow);
-            string a = offset.Duration().ToString();
+            string duration = offset.Duration().ToString();
             // Duration().ToString() gives "hh:mm:ss", so characters 0-1 are hours and 3-4 are
             // minutes. Example: -05:30 gives "05:30:00" and becomes "-05.30". Minutes stay as
             // minutes and are not turned into a decimal fraction of an hour.
-            string b = a.Substring(0, 2);
-            string c = a.Substring(3, 2);
+            string hours = duration.Substring(0, 2);
+            string minutes = duration.Substring(3, 2);
             // The sign is put back only for negative offsets, and a zero offset gives "00.00".
             // This format replaces the gmtdiff that GetData stored from the city record.
-            string d = (offset < TimeSpan.Zero ? "-" : "") + b +"."+ c;
-            Global.chogadia.Timezone = d;
+            Global.chogadia.Timezone = (offset < TimeSpan.Zero ? "-" : "") + hours +"."+ minutes;
             
 
         }
@@ -239,10 +237,10 @@ namespace Chogadia.Views
 
                         // A device fix sets only the coordinates. The city name keeps whatever was
                         // set before.
-                        Global.chogadia.Latitude = Convert.ToDouble(location.Latitude);
+                        Global.chogadia.Latitude = location.Latitude;
 
 
-                        Global.chogadia.Logitude = Convert.ToDouble(location.Longitude);
+                        Global.chogadia.Logitude = location.Longitude;
 
 
 
