@@ -28,18 +28,11 @@ namespace Chogadia.Classes
 
             Global.chogadia.DateTimenow = sdate;
 
-            // The round trip through a string makes no difference to the value.
-            int day = Convert.ToInt32(sdate.Day.ToString());
+            Global.chogadia.Day = sdate.Day;
 
-            Global.chogadia.Day = day;
+            Global.chogadia.Month = sdate.Month;
 
-            int monthnew = Convert.ToInt32(sdate.Month.ToString());
-
-            Global.chogadia.Month = monthnew;
-
-            int year = Convert.ToInt32(sdate.Year.ToString());
-
-            Global.chogadia.Year = year;
+            Global.chogadia.Year = sdate.Year;
 
         }
 
@@ -47,16 +40,15 @@ namespace Chogadia.Classes
         {
             // The offset formats as "hh:mm:ss", or "-hh:mm:ss" when negative; for example 05:30:00
             // becomes "05.30" and -03:00:00 becomes "-03.00".
-            string parsedTimeDiff = TimeZoneInfo.Local.GetUtcOffset(DateTime.UtcNow).ToString().ToString();
+            string parsedTimeDiff = TimeZoneInfo.Local.GetUtcOffset(DateTime.UtcNow).ToString();
             string sign = parsedTimeDiff.StartsWith("-") ? "-" : "";
             parsedTimeDiff = parsedTimeDiff.TrimStart('-');
             // Depends on two-digit hours, which TimeSpan formatting always gives for offsets under
             // a day.
-            String firsttwotimeholder = parsedTimeDiff.Substring(0, 2);
-            String lasttwotimeholder = parsedTimeDiff.Substring(3, 2);
-            string Timezone = sign + firsttwotimeholder + "." + lasttwotimeholder;
+            String hours = parsedTimeDiff.Substring(0, 2);
+            String minutes = parsedTimeDiff.Substring(3, 2);
 
-            Global.chogadia.Timezone = Timezone;
+            Global.chogadia.Timezone = sign + hours + "." + minutes;
         }
     }
 }

@@ -338,11 +338,11 @@ namespace Chogadia.ViewsModels
 
             DateTime dt = DateTime.Today;
             Global.chogadia.DateTimenow = dt;
-            day = Convert.ToInt32(dt.Day.ToString());
+            day = dt.Day;
             Global.chogadia.Day = day;
-            month = Convert.ToInt32(dt.Month.ToString());
+            month = dt.Month;
             Global.chogadia.Month = month;
-            year = Convert.ToInt32(dt.Year.ToString());
+            year = dt.Year;
             Global.chogadia.Year = year;
         }
         /// <summary>
@@ -353,10 +353,10 @@ namespace Chogadia.ViewsModels
         public static void GetTimeZone()
         {
             TimeSpan offset = TimeZoneInfo.Local.GetUtcOffset(System.DateTime.UtcNow);
-            string timezn = offset.Duration().ToString();
-            string first = timezn.Substring(0, 2);
-            string second = timezn.Substring(3, 2);
-            timezone = (offset < TimeSpan.Zero ? "-" : "") + first + '.' + second;
+            string duration = offset.Duration().ToString();
+            string hours = duration.Substring(0, 2);
+            string minutes = duration.Substring(3, 2);
+            timezone = (offset < TimeSpan.Zero ? "-" : "") + hours + '.' + minutes;
             Global.chogadia.Timezone = timezone;
         }
 
