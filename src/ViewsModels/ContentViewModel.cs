@@ -184,20 +184,19 @@ namespace Chogadia.ViewsModels
         }
         /// <summary>
         /// Marks today's weekday yellow. The abbreviation is taken in the invariant culture, so it
-        /// matches the English three-letter names in studentList whatever the device's language.
+        /// matches the English three-letter names in weekdays whatever the device's language.
         /// The colours are never reset to white here.
         /// </summary>
         public  void setweek()
         {
-            Global.chogadia.DateTimenow.ToString("ddd");
-            foreach (var students in studentList)
+            foreach (var weekday in weekdays)
             {
-                if (Global.chogadia.DateTimenow.ToString("ddd", System.Globalization.CultureInfo.InvariantCulture) == (students.Name.Substring(0, 3)))
+                if (Global.chogadia.DateTimenow.ToString("ddd", System.Globalization.CultureInfo.InvariantCulture) == (weekday.Name.Substring(0, 3)))
                 {
-                    students.Color = "Yellow";
+                    weekday.Color = "Yellow";
                 }
             }
-            WeekImageNodeInfo = studentList;
+            WeekImageNodeInfo = weekdays;
 
         }
         /// <summary>
@@ -214,37 +213,31 @@ namespace Chogadia.ViewsModels
             }
             if(Choghadia== "Kaal-Loss")
             {
-                Choghadia = "Kaal-Loss";
                 IschogadiaChecked = DependencyService.Get<ISQLite>().checkchogadiaalarm("Kaal")[0].ischecked;
             }
             if (Choghadia == "Shubh-Good")
             {
-                Choghadia = "Shubh-Good";
                 IschogadiaChecked = DependencyService.Get<ISQLite>().checkchogadiaalarm("Shubh")[0].ischecked;
             }
             if (Choghadia == "Rog-Evil")
             {
-                Choghadia = "Rog-Evil";
                 IschogadiaChecked = DependencyService.Get<ISQLite>().checkchogadiaalarm("Rog")[0].ischecked;
             }
             if (Choghadia == "Udveg-Bad")
             {
-                Choghadia = "Udveg-Bad";
                 IschogadiaChecked = DependencyService.Get<ISQLite>().checkchogadiaalarm("Udveg")[0].ischecked;
             }
             if (Choghadia == "Chara-Neutral")
             {
-                Choghadia= "Chara-Neutral";
                 IschogadiaChecked = DependencyService.Get<ISQLite>().checkchogadiaalarm("Chara")[0].ischecked;
             }
             if (Choghadia == "Laabh-Gain")
             {
-                Choghadia = "Laabh-Gain";
                 IschogadiaChecked = DependencyService.Get<ISQLite>().checkchogadiaalarm("Laabh")[0].ischecked;
             }
             return IschogadiaChecked;
         }
-        private List<Weekday> studentList = new List<Weekday>
+        private List<Weekday> weekdays = new List<Weekday>
         {
             new Weekday() { ID = 1, Name = "Mon",Color="white" },
             new Weekday() { ID = 2, Name = "Tue",Color="white" },
@@ -317,7 +310,6 @@ namespace Chogadia.ViewsModels
         public void GetData()
         {
             GetLocation.GetuserLocationAsync();
-            DateTime time = Global.chogadia.DateTimenow;
             if (Global.chogadia.Timezone == null)
             {
 
@@ -607,9 +599,7 @@ namespace Chogadia.ViewsModels
                         Device.BeginInvokeOnMainThread(() =>
                         {
                             Global.chogadia.TotalSecond = Global.chogadia.TotalSecond - 1;
-                            TimeSpan retftime = TimeSpan.FromSeconds(Global.chogadia.TotalSecond);
-                            stopwatchDateTime = retftime;
-                            Global.chogadia.TotalSecond = (int)retftime.TotalSeconds;
+                            stopwatchDateTime = TimeSpan.FromSeconds(Global.chogadia.TotalSecond);
 
                            if ((stopwatchDateTime.TotalSeconds == 0) || (Global.chogadia.TotalSecond == 0))
                             {
@@ -639,10 +629,7 @@ namespace Chogadia.ViewsModels
                             return false;
                         Device.BeginInvokeOnMainThread(() =>
                         {
-                            Global.chogadia.TotalSecond = Global.chogadia.TotalSecond;
-                            TimeSpan retftime = TimeSpan.FromSeconds(Global.chogadia.TotalSecond);
-                            stopwatchDateTime = retftime;
-                            Global.chogadia.TotalSecond = (int)retftime.TotalSeconds;
+                            stopwatchDateTime = TimeSpan.FromSeconds(Global.chogadia.TotalSecond);
 
                             if ((stopwatchDateTime.TotalSeconds == 0) || (Global.chogadia.TotalSecond == 0))
                             {
