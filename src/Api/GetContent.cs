@@ -19,10 +19,10 @@ namespace Chogadia.Api
         {
         }
 
-        public static List<GetData.ChogadiaData> DateTimeConvert(List<GetData.ChogadiaData> horadatas)
+        public static List<GetData.ChogadiaData> DateTimeConvert(List<GetData.ChogadiaData> chogadiaList)
         {
             // Mutates the list in place and returns the same instance.
-            foreach (GetData.ChogadiaData chogadia in horadatas)
+            foreach (GetData.ChogadiaData chogadia in chogadiaList)
             {
                 chogadia.StartTime = chogadia.StartTime.Replace(" AM", "");
                 chogadia.StartTime = chogadia.StartTime.Replace(" PM", "");
@@ -56,7 +56,7 @@ namespace Chogadia.Api
                 chogadia.EndTime = Convert.ToDateTime(chogadia.EndTime).ToString("HH:mm ");
             }
 
-            return horadatas;
+            return chogadiaList;
         }
 
         public static async Task<ApiProperty> checksunrisetime()
@@ -75,16 +75,16 @@ namespace Chogadia.Api
             request.AddParameter("partnerpass", "YOUR_PARTNER_PASSWORD");
             request.AddParameter("dtst", sdate);
 
-            var hororesponse = await Client.ExecuteTaskAsync(request);
+            var response = await Client.ExecuteTaskAsync(request);
 
             // Transport errors and HTTP error statuses both return a failed result, so only a
             // successful answer reaches the JSON parsing below.
-            if (!string.IsNullOrEmpty(hororesponse.ErrorMessage) || !hororesponse.IsSuccessful)
+            if (!string.IsNullOrEmpty(response.ErrorMessage) || !response.IsSuccessful)
             {
                 return new ApiProperty
                 {
                     Posted = false,
-                    Error = hororesponse.ErrorMessage ?? hororesponse.StatusDescription
+                    Error = response.ErrorMessage ?? response.StatusDescription
 
                 };
             }
@@ -92,8 +92,8 @@ namespace Chogadia.Api
             {
                 // Throws if the body is not a JSON object, and the sunrise value is null if the
                 // key is missing.
-                JObject sunrisetime = (JObject)JsonConvert.DeserializeObject(hororesponse.Content);
-                String sunrise = (string)sunrisetime["sunrise"];
+                JObject json = (JObject)JsonConvert.DeserializeObject(response.Content);
+                String sunrise = (string)json["sunrise"];
 
                 var responsedata = new ApiProperty
                 {

@@ -17,7 +17,7 @@ namespace Chogadia.ViewsModels
         public static string color;
         public List<ChogadiaData> imageNodeInfo;
         public List<Weekday> weekimageNodeInfo;
-        private List<ChogadiaData> nodeImageInfo1 = new List<ChogadiaData>();
+        private List<ChogadiaData> chogadiaList = new List<ChogadiaData>();
         private RootObject Object = new RootObject();
         public static double longitude;
         public static double latitude;
@@ -165,22 +165,22 @@ namespace Chogadia.ViewsModels
         public static List<ChogadiaData> SetUseralarm()
         {
    
-            var nodeImageInfo = new List<ChogadiaData>();
+            var chogadiaList = new List<ChogadiaData>();
             SelectCityPage.GetTimeZone();
             GetTodayDate();
             // The city argument is always "New Delhi". The position used comes from
             // Global.chogadia's longitude and latitude.
             foreach (var item in AstroManager.GetChogadiaForDay(DateTime.Today, double.Parse(Global.chogadia.Timezone), Global.chogadia.Logitude.ToString(), Global.chogadia.Latitude.ToString(), "New Delhi", Calculator202x.Calculator.AyanamshName.Chitrapaksha))
             {
-                nodeImageInfo.Add(new ChogadiaData
+                chogadiaList.Add(new ChogadiaData
                 {
                     StartTime = item.StartTime,
                     EndTime = item.EndTime,
                     ChogadiaName = item.ChogadiaName.ToString()
                 });
             }
-            nodeImageInfo = GetContent.DateTimeConvert(nodeImageInfo);
-            return nodeImageInfo;
+            chogadiaList = GetContent.DateTimeConvert(chogadiaList);
+            return chogadiaList;
         }
         /// <summary>
         /// Marks today's weekday yellow. The abbreviation is taken in the invariant culture, so it
@@ -376,7 +376,7 @@ namespace Chogadia.ViewsModels
         /// </summary>
         public DateTime Converttime(string time)
         {
-            if (DateTime.Parse(time) < DateTime.Parse(nodeImageInfo1[0].StartTime))
+            if (DateTime.Parse(time) < DateTime.Parse(chogadiaList[0].StartTime))
             {
 
                 DateTime endtime = DateTime.Parse(time).AddDays(1);
@@ -427,7 +427,7 @@ namespace Chogadia.ViewsModels
         {
             if (Global.chogadia.DateTimenow.Date == DateTime.Now.Date)
             {
-                foreach (var item in nodeImageInfo1)
+                foreach (var item in chogadiaList)
                 {
                     start = DateTime.Parse(item.StartTime);
                     end = Converttime(item.EndTime);
@@ -506,7 +506,7 @@ namespace Chogadia.ViewsModels
         }
         /// <summary>
         /// Builds today's slot list, colours each slot, and marks the one that contains the current
-        /// time. The constructor waits on this method, so nodeImageInfo1 is filled before
+        /// time. The constructor waits on this method, so chogadiaList is filled before
         /// GenerateTimerSource reads it.
         /// </summary>
         private async Task GenerateSource()
@@ -519,7 +519,7 @@ namespace Chogadia.ViewsModels
                 // before ChogadiaColor. GetChoghadiyaName writes the static color field as a side
                 // effect, and ChogadiaColor then reads that field. Reordering these two members
                 // would give each slot the previous slot's colour.
-                nodeImageInfo1.Add(new ChogadiaData
+                chogadiaList.Add(new ChogadiaData
                 {
                     StartTime = item.StartTime,
                     EndTime = item.EndTime,
@@ -529,10 +529,10 @@ namespace Chogadia.ViewsModels
                     Choghadiaicon = item.ChogadiaName.ToString() + ".png"
                 });
             }
-            // GetContent.DateTimeConvert may replace the list, so nodeImageInfo1 is reassigned
+            // GetContent.DateTimeConvert may replace the list, so chogadiaList is reassigned
             // from its result and the old reference is not kept.
-            nodeImageInfo1 = GetContent.DateTimeConvert(nodeImageInfo1);
-            foreach (var item in nodeImageInfo1)
+            chogadiaList = GetContent.DateTimeConvert(chogadiaList);
+            foreach (var item in chogadiaList)
             {
                 // From here on StartTime and EndTime hold "hh:mm tt" strings. GetTimerSeconds
                 // parses them again in that form.
@@ -564,7 +564,7 @@ namespace Chogadia.ViewsModels
                 }
 
             }
-            ImageNodeInfo = nodeImageInfo1;
+            ImageNodeInfo = chogadiaList;
         }
 
         public static bool counter;
