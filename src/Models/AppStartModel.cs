@@ -8,9 +8,8 @@ namespace Chogadia.Models
         }
         public static int Update(AppStart appStart)
         {
-            string sqlCmd = null;
             // Updates every row, and changes nothing if no row exists yet.
-            sqlCmd = $"UPDATE appStart SET appStartCount=@AppStartCount";
+            string sqlCmd = $"UPDATE appStart SET appStartCount=@AppStartCount";
             return Global.SQLiteConnection.Execute(sqlCmd, appStart.AppStartCount);
         }
 

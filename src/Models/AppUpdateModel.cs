@@ -16,9 +16,8 @@ namespace Chogadia.Models
 
         public static int Update(AppUpdate appUpdate)
         {
-            string sqlCmd = null;
             // Has no WHERE clause, so every row is overwritten as the single stored date.
-            sqlCmd = $"UPDATE appUpdate SET showDate=@ShowDate";
+            string sqlCmd = $"UPDATE appUpdate SET showDate=@ShowDate";
             return Global.SQLiteConnection.Execute(sqlCmd, appUpdate.ShowDate);
         }
 

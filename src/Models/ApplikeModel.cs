@@ -17,10 +17,9 @@ namespace Chogadia.Models
 
         public static int Update(Applike applike)
         {
-            string sqlCmd = null;
             // Has no WHERE clause, so every row is overwritten; the table is treated as holding a
             // single row.
-            sqlCmd = $"UPDATE applike SET likeCount=@LikeCount, isNeverShow=@IsNeverShow";
+            string sqlCmd = $"UPDATE applike SET likeCount=@LikeCount, isNeverShow=@IsNeverShow";
             return Global.SQLiteConnection.Execute(sqlCmd, applike.LikeCount, applike.IsNeverShow);
         }
 

@@ -18,10 +18,9 @@ namespace Chogadia.Models
         /// <summary>
         /// Has no WHERE clause, so it overwrites the version in every row.
         /// </summary>
-        public static int UpdateUserLoginInfo(VersionInfo versionInfo)
+        public static int UpdateVersionInfo(VersionInfo versionInfo)
         {
-            string sqlCmd = null;
-            sqlCmd = $"UPDATE version SET version=@Version";
+            string sqlCmd = $"UPDATE version SET version=@Version";
 
             return Global.SQLiteConnection.Execute(sqlCmd, versionInfo.Version);
         }
