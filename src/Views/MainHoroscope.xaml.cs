@@ -28,12 +28,10 @@ namespace Chogadia.Views
         /// </summary>
         public static void GetTimeZone()
         {
-            var TimeZoneTS = System.TimeZoneInfo.Local.GetUtcOffset(System.DateTime.UtcNow);
-            TimeZone = (TimeZoneTS < System.TimeSpan.Zero ? "-" : "+") + TimeZoneTS.ToString(@"h\:mm");
+            var offset = System.TimeZoneInfo.Local.GetUtcOffset(System.DateTime.UtcNow);
+            TimeZone = (offset < System.TimeSpan.Zero ? "-" : "+") + offset.ToString(@"h\:mm");
 
-            var date = System.DateTime.Now;
-            var days = date.AddDays(0);
-            var day = days.Date.ToString("dd");
+            var day = System.DateTime.Now.ToString("dd");
             var month = System.DateTime.Now.ToString("MM");
             var year = System.DateTime.Now.ToString("yyyy");
             var time = System.DateTime.Now.ToString("hh:mm tt");
@@ -87,12 +85,12 @@ namespace Chogadia.Views
 
         async void ImageButton_Clicked_1(object sender, System.EventArgs e)
         {
-            await Browser.OpenAsync("https://elrevan.com/", BrowserLaunchMode.External); ;
+            await Browser.OpenAsync("https://elrevan.com/", BrowserLaunchMode.External);
         }
 
         async void ImageButton_Clicked_2(object sender, System.EventArgs e)
         {
-            await Browser.OpenAsync("https://obralin.com/", BrowserLaunchMode.External); ;
+            await Browser.OpenAsync("https://obralin.com/", BrowserLaunchMode.External);
         }
 
         void ImageButton_Clicked_3(object sender, System.EventArgs e)
@@ -102,8 +100,6 @@ namespace Chogadia.Views
 
         async void MainNext_Clicked(object sender, System.EventArgs e)
         {
-            var date = System.DateTime.Now;
-            var days = date.Date.AddDays(0);
         }
     }
 }
