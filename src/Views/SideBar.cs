@@ -2,7 +2,7 @@
 
 namespace Chogadia.Views
 {
-	[global::Xamarin.Forms.Xaml.XamlFilePathAttribute("UI\\SideBar.xaml")]
+	[global::Xamarin.Forms.Xaml.XamlFilePathAttribute("Views\\SideBar.xaml")]
 	[global::Xamarin.Forms.Xaml.XamlCompilationAttribute(global::Xamarin.Forms.Xaml.XamlCompilationOptions.Compile)]
 	public class SideBar : global::Xamarin.Forms.MasterDetailPage
 	{
@@ -58,7 +58,7 @@ namespace Chogadia.Views
 			navigationDrawerList.ItemsSource = menuList;
 
 			// Initial Screen Menu
-			Detail = new global::Xamarin.Forms.NavigationPage((global::Xamarin.Forms.Page)global::System.Activator.CreateInstance(typeof(global::Chogadia.Views.UserContentPage)));
+			Detail = new global::Xamarin.Forms.NavigationPage(new global::Chogadia.Views.UserContentPage());
 			
 		}
 
@@ -76,7 +76,7 @@ namespace Chogadia.Views
 					// Saved data is deleted before UserContentPage is rebuilt, so the fresh page
 					// starts with no stored city.
 					global::Xamarin.Forms.DependencyService.Get<global::Chogadia.Interfaces.ISQLite>().Deletedata();
-					Detail = new global::Xamarin.Forms.NavigationPage((global::Xamarin.Forms.Page)global::System.Activator.CreateInstance(typeof(global::Chogadia.Views.UserContentPage)));
+					Detail = new global::Xamarin.Forms.NavigationPage(new global::Chogadia.Views.UserContentPage());
 					IsPresented = false;
 					break;
 				case 2:
