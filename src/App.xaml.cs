@@ -35,8 +35,8 @@ namespace Chogadia
 
         private void UpgradeDB()
         {
-            // Upgrades run only while the stored version is below 1.
-            if (Global.GetDatabaseVersion() < 1d)
+            // Upgrades run only while the stored version is below the current one.
+            if (Global.GetDatabaseVersion() < Global.DATABASE_VERSION)
             {
                 Global.UpgradeDB();
             }

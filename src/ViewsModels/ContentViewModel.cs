@@ -379,20 +379,16 @@ namespace Chogadia.ViewsModels
             if (DateTime.Parse(time) < DateTime.Parse(chogadiaList[0].StartTime))
             {
 
-                DateTime endtime = DateTime.Parse(time).AddDays(1);
-
-                return endtime;
+                return DateTime.Parse(time).AddDays(1);
             }
 
             return DateTime.Parse(time);
 
         }
-        public string removesecondstime(string date)
+        public string removesecondstime(string time)
         {
 
-            var timeconcate = DateTime.Parse(date);
-
-            return timeconcate.ToString("hh:mm tt");
+            return DateTime.Parse(time).ToString("hh:mm tt");
         }
         public string FormatTime(string time)
         {
@@ -451,11 +447,9 @@ namespace Chogadia.ViewsModels
             }
 
         }
-        public string convert(string str)
+        public string convert(string time)
         {
-            var concat = DateTime.Parse(str);
-
-            return concat.ToString("hh:mm tt");
+            return DateTime.Parse(time).ToString("hh:mm tt");
         }
         /// <summary>
         /// Returns the display label and sets the static color as a side effect. An unknown name
