@@ -338,18 +338,14 @@ namespace Chogadia.ViewsModels
             Global.chogadia.Year = year;
         }
         /// <summary>
-        /// Turns the local UTC offset into the "hh.mm" text that the calculators parse as a number.
-        /// For example, an offset of 05:30:00 gives "05.30", which double.Parse reads as 5.3, and
-        /// -03:30:00 gives "-03.30".
+        /// Stores the local UTC offset as the "hh.mm" text that the calculators parse as a number
+        /// (SelectCityPage.GetTimeZone: 05:30:00 gives "05.30", -03:30:00 gives "-03.30") and
+        /// keeps a copy in the static timezone.
         /// </summary>
         public static void GetTimeZone()
         {
-            TimeSpan offset = TimeZoneInfo.Local.GetUtcOffset(System.DateTime.UtcNow);
-            string duration = offset.Duration().ToString();
-            string hours = duration.Substring(0, 2);
-            string minutes = duration.Substring(3, 2);
-            timezone = (offset < TimeSpan.Zero ? "-" : "") + hours + '.' + minutes;
-            Global.chogadia.Timezone = timezone;
+            SelectCityPage.GetTimeZone();
+            timezone = Global.chogadia.Timezone;
         }
 
         public async void NoInternet()
